@@ -2142,7 +2142,7 @@ public class Manager : MonoBehaviour
 			Debug.Log("upd Error!");
 			MessageController.AddAction(()=>
 				{
-					MessageController.SetText("＊" + title + "＊", "。スタジアムPを" + (ticket*50).ToString() +"P受け取りました。",messageEndFlg,0);
+					MessageController.SetText("＊" + title + "＊", "スタジアムPを" + (ticket*50).ToString() +"P受け取りました。",messageEndFlg,0);
 				}
 			);
 			int tmpPoint = myPrefs.GetInt("stadiumBonus",0);

@@ -508,6 +508,7 @@ public class Scout : MonoBehaviour
 		Type3Txt.text = handName;
         if(type == 0) {
             handPoint = 0;
+            handType = 0;
         }else if(type == 1) {
             handPoint = 5;
             handType = 1;
@@ -571,6 +572,7 @@ public class Scout : MonoBehaviour
         Type2Txt.text = ageName;
         if(type == 0) {
             agePoint = 0;
+            ageType = 0;
         }else if(type == 1) {
             agePoint = 15;
             ageType = 1;

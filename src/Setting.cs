@@ -553,7 +553,7 @@ public class Setting : MonoBehaviour {
 	}
 	public void backHintWindow () {
 		hintTitleText.text = "＊ヒント＊";
-		backBtnText.text = "閉じる";
+		hintbackBtnText.text = "閉じる";
 		hintText.gameObject.SetActive (false);
 		hintMenu.SetActive (true);
 		hintOnFlg = false;
