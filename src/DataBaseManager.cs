@@ -314,7 +314,7 @@ public static class DataBaseManager
 		}
 	}
 
-	/// <summary>残っているスカウト候補を復号して選手に加える (候補の行は残す)</summary>
+	/// <summary>残っているスカウト候補を復号して選手に加え, 候補を消す (1件残ると Scout は「スカウト中」で発掘を止める)</summary>
 	public static void joinScoutPlayer()
 	{
 		List<object[]> rows = new List<object[]>();
@@ -328,6 +328,7 @@ public static class DataBaseManager
 		}
 		executeBatch("player", "INSERT INTO player (" + string.Join(", ", scoutColumns) + ", name, pos, game_seq, game_pos) VALUES ("
 			+ parameters(scoutColumns.Length + 1) + ", 0, @p10, 0)", rows);
+		deleteScoutPlayer(-1);
 	}
 
 	/// <summary>名前リストの名前 (id 1..662)</summary>

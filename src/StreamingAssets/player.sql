@@ -70,7 +70,7 @@ INSERT INTO player (ID, name, age, seq, pos, utility, hand, bat, attend, coop, p
 	(48010, '加藤亮',   33, 10, 0, 11000, 1, 1, 35, 30, 13, 20, 20, 35, 100, 40, 35, 20, 15, 20, 20),
 	(48011, '吉田和也', 45, 11, 0, 10010, 0, 0, 25, 45, 10, 22, 15, 25,  80, 15, 15, 30, 20, 30, 25),
 	(48012, '山本隆',   52, 12, 0, 10001, 0, 0, 20, 50, 10, 20, 15, 20,  80, 15, 15, 25, 25, 20, 20);
-UPDATE player SET game_seq = seq, game_pos = pos;
+UPDATE player SET game_seq = seq, game_pos = pos, attention = (ID = 48001);
 CREATE TABLE player_master AS SELECT * FROM player;
 
 INSERT INTO mission (no, kind, id, title, message, type, point) VALUES
