@@ -218,9 +218,8 @@ public class ScrollController : MonoBehaviour {
 		} else {
 			saveGameOrder();
 			if(presentTgl.isOn) {
-				// Cost is row count times presentType. For example, 12 players at presentType 10
-				// deducts 120 points.
-				int reduceStadiumPoint = player.Rows.Count * PlayerPrefs.GetInt("presentType", 0);
+				// Cost is joinNum times presentType, as shown and checked by changePresent.
+				int reduceStadiumPoint = joinNum * PlayerPrefs.GetInt("presentType", 0);
 				myPrefs.SetInt(stadiumPointKey, stadiumPoint - reduceStadiumPoint);
 				PlayerPrefs.Save ();
 			}
