@@ -45,10 +45,10 @@ public static class SystemParameter
 		return need;
 	}
 
-	/// <summary>そのレベルに上げるのに必要な所属リーグ (1..8部, 数字が小さいほど上位)</summary>
+	/// <summary>今のレベルから上げるのに必要な所属リーグ (1..8部, 数字が小さいほど上位, 4レベルごとに1部上)</summary>
 	public static int getNeedLeagueRank(int level)
 	{
-		int rank = 8 - (level - 2) / 4;
+		int rank = 8 - (level - 1) / 4;
 		return rank < 1 ? 1 : (rank > 8 ? 8 : rank);
 	}
 }

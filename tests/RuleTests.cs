@@ -167,10 +167,10 @@ public class RuleTests : PlayTest
 			for (int l = 2; l < 30; l++) Assert.True(need[l] > need[l - 1], "type " + type + " cost at level " + l);
 		}
 		// LevelUpWindow asks with the current level: a new team (8th division) may take the first level-up,
-		// higher levels ask for higher divisions
+		// higher levels ask for higher divisions, the last one for the 1st
 		Assert.Equal(8, SystemParameter.getNeedLeagueRank(1));
 		for (int l = 2; l < 30; l++) Assert.InRange(SystemParameter.getNeedLeagueRank(l), 1, SystemParameter.getNeedLeagueRank(l - 1));
-		Assert.True(SystemParameter.getNeedLeagueRank(29) < 8);
+		Assert.Equal(1, SystemParameter.getNeedLeagueRank(29));
 	}
 
 	[Fact]
