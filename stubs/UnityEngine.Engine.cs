@@ -127,7 +127,8 @@ namespace UnityEngine
             foreach (var b in list)
             {
                 if (b.m_Destroyed || b.m_Awoken) continue;
-                if (!b.gameObject.activeInHierarchy || !b.gameObject.inScene) { rest.Add(b); continue; }
+                if (!b.gameObject.inScene) continue; // a prefab asset's: never awoken, its copies queue their own
+                if (!b.gameObject.activeInHierarchy) { rest.Add(b); continue; }
                 b.m_Awoken = true;
                 Call(b, "Awake", none);
             }
