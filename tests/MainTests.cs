@@ -41,8 +41,6 @@ public class MainTests : PlayTest
 
 	static bool Enabled(string button) { return Get<UButton>(button).interactable; }
 
-	static void CloseMessage() { Get<MessageController>().closeWindow(); }
-
 	/// <summary>Every line of the talk window, read to its end.</summary>
 	static List<string> Talk()
 	{

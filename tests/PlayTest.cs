@@ -62,6 +62,9 @@ public abstract class PlayTest : IDisposable
 		return go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : go.GetComponent<InputField>().text;
 	}
 
+	/// <summary>The message window's close button.</summary>
+	protected static void CloseMessage() { Get<MessageController>().closeWindow(); }
+
 	/// <summary>True when the object of that name is active in the scene.</summary>
 	protected static bool Shown(string name) { return Engine.objects.Any(g => g.name == name && g.activeInHierarchy); }
 

@@ -31,8 +31,6 @@ public class ScreenTests : PlayTest
 
 	static DataTable Sql(string db, string sql, params object[] values) { return DataBaseManager.executeQuery(db, sql, values); }
 
-	static void CloseMessage() { Get<MessageController>().closeWindow(); }
-
 	static List<int> Ages() { return Texts("NameTxt").Select(t => int.Parse(Regex.Match(t, @"\((\d+)\)$").Groups[1].Value)).ToList(); }
 
 	[Fact]
