@@ -2200,6 +2200,7 @@ public class Manager : MonoBehaviour
 	/// </summary>
 	/// <param name="delay">Delay.</param>
 	public void showMainScreen(float delay){
+		showMenuType = 9;
 		if(Tutorial.tutorialNo == 27){
 			teamBtn.interactable = false;
 			gameBtn.interactable = false;
@@ -2359,6 +2360,7 @@ public class Manager : MonoBehaviour
 	/// </summary>
 	/// <param name="delayTime">Delay time.</param>
 	public void showTeamScreen(float delayTime){
+		showMenuType = 10;
 		if(Tutorial.tutorialNo == 27){
 			backHomeBtn.interactable = true;
 			eduBtn.interactable = false;
@@ -2429,6 +2431,7 @@ public class Manager : MonoBehaviour
 	/// </summary>
 	/// <param name="delayTime">Delay time.</param>
 	public void showGameScreen(float delayTime){
+		showMenuType = 11;
 		AudioManager.Instance.PlayBGM("settingBGM",1.5f);
 		entryBtn.gameObject.SetActive(true);
 		practiceBtn.gameObject.SetActive(true);
