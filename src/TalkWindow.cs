@@ -1,9 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 
 /// <summary>
-/// 会話ウィンドウ。セリフを1行ずつマネージャーの表情（0:普通 1:嬉 2:怒）付きで表示し、最後の次で閉じる。
+/// 会話ウィンドウ。セリフを1行ずつマネージャーの表情（0:普通 1:嬉 2:怒）付きで表示し、最後の次で閉じてメインを読み直す（新しいポイント・能力・シーズンボーナスを反映）。
 /// </summary>
 public class TalkWindow : MonoBehaviour {
 	public Text talkText;
@@ -30,6 +31,7 @@ public class TalkWindow : MonoBehaviour {
 			showLine();
 		}else{
 			gameObject.SetActive(false);
+			SceneManager.LoadSceneAsync("Main");
 		}
 	}
 
