@@ -184,6 +184,9 @@ public static class Scenes {
 			parts[pc[0]] = go;
 			foreach (string c in pc[1].Split(',')) AddPart(go, c);
 		}
+		// A party row's toggle counts its row (the row's name is its index, as SelectPlayerWindow names it).
+		if (name == "playerRow") parts["DrinkTgl"].GetComponent<UnityEngine.UI.Toggle>().onValueChanged
+			= t => t.transform.parent.parent.GetComponent<SelectPlayerWindow>().changeToggle(int.Parse(t.transform.parent.name));
 		return root;
 	}
 

@@ -36,6 +36,9 @@ public class SelectPlayerWindow : MonoBehaviour
 	//打ち上げ実行
 	public void exeDrink ()
 	{
+		if (isCheckPoint () != 0) {	//人数0・ポイント不足は実行しない
+			return;
+		}
 		//グラウンドポイント減算
 		myPrefs.SetInt ("stadiumPoint", (stadiumPoint - int.Parse (needPointText.text)));
 		Manager.showMenuType = 9;

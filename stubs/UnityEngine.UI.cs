@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.UI): UI components that only hold the values the scripts set.
+// Stand-in for the Unity engine (UnityEngine.UI): UI components that hold the values the scripts set; a Toggle fires its change.
 namespace UnityEngine.UI
 {
     public class Text : MonoBehaviour
@@ -33,7 +33,10 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn;
+        bool _isOn;
+        /// <summary>The inspector's wiring: told which toggle changed, when isOn changes (copied with a prefab).</summary>
+        public System.Action<Toggle> onValueChanged;
+        public bool isOn { get { return _isOn; } set { if (_isOn == value) return; _isOn = value; if (onValueChanged != null) onValueChanged(this); } }
     }
 
     public class InputField : Selectable
