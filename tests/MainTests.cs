@@ -252,6 +252,12 @@ public class MainTests : PlayTest
 		M.showTeamScreen(0);
 		Wait(1.5f);
 		Assert.True(Shown("backHomeBtn") && Shown("eduBtn") && Shown("retireBtn"));
+		M.openLoadingWindow(0, "Order");
+		Wait(1);
+		Get<OrderBtn>().OnClick(0);
+		Wait(1.5f);
+		Assert.Equal("Main", Engine.sceneName);
+		Assert.True(Shown("eduBtn") && !Shown("ballBtn"));
 		M.hiddenTeamScreen();
 		M.showGameScreen(0.3f);
 		Wait(1.5f);
@@ -268,6 +274,11 @@ public class MainTests : PlayTest
 		Wait(1);
 		Assert.False(Shown("drinkLvl1Btn") || Shown("backHomeBtn"));
 		Assert.True(Shown("ballBtn"));
+		M.openLoadingWindow(0, "Setting");
+		Wait(1);
+		Get<Setting>().loadScene("Main");
+		Wait(1.5f);
+		Assert.True(Shown("ballBtn") && !Shown("eduBtn") && !Shown("entryBtn"));
 		M.openLoadingWindow(2, "Main");
 		Engine.Frame();
 		Assert.True(Shown("loadingImg"));
@@ -289,18 +300,23 @@ public class MainTests : PlayTest
 		Assert.Equal("草野みなみ", Find("12").transform.FindChild("NameTxt").GetComponent<Text>().text);
 		w.allSelect(true);
 		Assert.True(Find("5").GetComponentInChildren<Toggle>().isOn);
+		Assert.Equal(new[] { "13", "650" }, new[] { Text("numText"), Text("needPointText") });
 		w.allSelect(false);
-		foreach (int row in new[] { 0, 12 }) { w.onClickScrollBtn(row); w.changeToggle(row); }
+		foreach (int row in new[] { 0, 1, 12 }) w.onClickScrollBtn(row);
+		w.onClickScrollBtn(1);
 		Assert.Equal("2", Text("numText"));
 		Assert.Equal("100", Text("needPointText"));
 		w.exeDrink();
 		Assert.False(Shown("window"));
 		Assert.Equal(900, Pref("stadiumPoint"));
 		Assert.Equal(3, Pref("myManager1"));
-		Assert.Equal(65, Players().Rows[0]["attend"]);
-		Assert.Equal(45, Players().Rows[1]["attend"]);
+		Assert.Equal(new object[] { 65, 45 }, new[] { Players().Rows[0]["attend"], Players().Rows[1]["attend"] });
 		Assert.Equal(new[] { "たまには焼肉だーー！", "カンパーイ！", "ｻﾞﾜｻﾞﾜ・・・。", "山田太郎のやる気が上がった。", "草野みなみの好感度が上がった。" }, Talk());
 		Assert.Equal(1, DataBaseManager.executeQuery("player", "SELECT comp FROM mission WHERE kind = 1 AND id = 5").Rows[0]["comp"]);
+		Wait(1);
+		Assert.Equal("900", Text("stadiumPointTxt"));
+		Tap(9);
+		Assert.Equal(902, Pref("stadiumPoint"));
 	}
 
 	[Fact]
@@ -356,15 +372,30 @@ public class MainTests : PlayTest
 		Played();
 		PlayerPrefs.SetInt("month", 12);
 		PlayerPrefs.SetInt("week", 1);
-		Manager.showMenuType = 11;
-		Manager.scoutEndFlg = true;
+		PlayerPrefs.SetInt("myManager", 3);
+		foreach (string k in new[] { "ballPoint", "batPoint", "globePoint", "stadiumPoint" }) PlayerPrefs.SetInt(k, 1000);
 		Load("Main");
+		M.hiddenMainScreen();
+		M.showBackHomeBtn(0);
+		M.showGameScreen(0);
+		M.openLoadingWindow(0, "Scout");
+		Wait(1);
+		Get<ScoutBtn>("ScoutBtn").OnClick(8);
+		Wait(2);
+		Get<ScoutBtn>("1").OnClick(5);
+		Get<ScoutBtn>("ScoutBtn").OnClick(7);
+		Wait(1);
+		Assert.Equal("Main", Engine.sceneName);
 		Assert.Equal("シーズンお疲れさまでした！", Text("talkText"));
 		Assert.Equal(new[] { 2, 4, 1 }, new[] { Pref("season"), Pref("month"), Pref("week") });
 		Assert.False(Manager.scoutEndFlg);
-		Load("Main");
+		Talk();
+		Wait(1);
 		Assert.Equal("＊チーム運営ボーナス＊", Text("messageTitle"));
-		Assert.Equal(50, Pref("stadiumPoint"));
+		Assert.Equal(1040, Pref("stadiumPoint"));
+		CloseMessage();
+		Wait(1);
+		Assert.Equal("＊スカウトレポート＊", Text("messageTitle"));
 	}
 
 	[Fact]
@@ -493,12 +524,15 @@ public class MainTests : PlayTest
 		SelectPlayerWindow w = Get<SelectPlayerWindow>();
 		w.showWindow(4);
 		Assert.Null(Find("12"));
-		Assert.Equal(1, w.isCheckPoint());
-		foreach (int row in new[] { 0, 1 }) { w.onClickScrollBtn(row); w.changeToggle(row); }
-		Assert.Equal(2, w.isCheckPoint());
+		w.exeDrink();
+		foreach (int row in new[] { 0, 1 }) w.onClickScrollBtn(row);
 		Assert.Equal(Color.red, Get<Text>("needPointText").color);
-		w.onClickScrollBtn(1); w.changeToggle(1);
-		Assert.Equal(0, w.isCheckPoint());
+		w.exeDrink();
+		Assert.Equal(300, Pref("stadiumPoint"));
+		Assert.Equal(new object[] { 0, 60 }, new[] { Players().Rows[0]["state"], Players().Rows[0]["attend"] });
+		Assert.Equal(0, DataBaseManager.executeQuery("player", "SELECT comp FROM mission WHERE kind = 1 AND id = 5").Rows[0]["comp"]);
+		Assert.True(Shown("window"));
+		w.onClickScrollBtn(1);
 		w.exeDrink();
 		Assert.Equal(100, Pref("stadiumPoint"));
 		Assert.Equal(10, Players().Rows[0]["state"]);
