@@ -8,7 +8,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The player stand-in: starts the game at Main, runs its frames and reads typed commands, one a line:
-/// <c>call Comp[@object] method [args]</c>, <c>wait seconds</c>, <c>screen</c>, <c>load scene</c>, <c>quit</c>.
+/// <c>call Comp[@object] method [args]</c>, <c>wait seconds</c>, <c>screen</c>, <c>load scene</c>,
+/// <c>tap</c>, <c>pause</c>, <c>resume</c>, <c>quit</c>.
 /// </summary>
 static class Program {
 	static void Main() {
@@ -27,6 +28,8 @@ static class Program {
 					case "wait": Engine.Run(float.Parse(a[1], CultureInfo.InvariantCulture)); break;
 					case "screen": Screen(); break;
 					case "load": Engine.LoadScene(a[1]); Engine.Frame(); break;
+					case "tap": Engine.Tap(); Engine.Frame(); break;
+					case "pause": case "resume": Engine.Pause(a[0] == "pause"); break;
 					default: Console.WriteLine("unknown command: " + a[0]); break;
 				}
 			} catch (Exception e) {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (Application, PlayerPrefs, WWW, WWWForm, Debug, Input, QualitySettings, GUIUtility): desktop values, file store, in-process server.
+// Stand-in for the Unity engine (Application, PlayerPrefs, WWW, WWWForm, Debug, Input, QualitySettings, GUIUtility): desktop values, file store, in-process server, a touch from Engine.Tap.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -127,12 +127,12 @@ namespace UnityEngine
         public static void LogError(object message) { Console.Error.WriteLine("ERROR: " + message); }
     }
 
-    /// <summary>No pointer input: the player stand-in calls the UI handlers directly.</summary>
+    /// <summary>Only Engine.Tap's touch (button 0 down), for one frame: the player stand-in calls the UI handlers directly.</summary>
     public static class Input
     {
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.tapped; }
         public static bool GetMouseButtonUp(int button) { return false; }
-        public static int touchCount { get { return 0; } }
+        public static int touchCount { get { return Engine.tapped ? 1 : 0; } }
     }
 
     public static class QualitySettings

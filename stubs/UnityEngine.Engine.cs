@@ -20,6 +20,8 @@ namespace UnityEngine
         internal static List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static bool loading;
         internal static int frameCount;
+        static int tapFrame;
+        internal static bool tapped { get { return tapFrame == frameCount; } }
         static double now;
         static readonly object[] none = new object[0];
         static Dictionary<Type, Dictionary<string, MethodInfo[]>> methods = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
@@ -93,12 +95,15 @@ namespace UnityEngine
                         if (c is MonoBehaviour && ((MonoBehaviour)c).m_Awoken) Call(c, "OnApplicationPause", new object[] { paused });
         }
 
+        /// <summary>A touch on the screen: the next frame reports one (Input.touchCount 1, mouse button 0 down), then none.</summary>
+        public static void Tap() { tapFrame = frameCount + 1; }
+
         /// <summary>Destroys everything, clears the queues, time 0, reloads PlayerPrefs.</summary>
         public static void Reset()
         {
             foreach (var g in objects.ToArray()) if (g.transform._parent == null) Kill(g);
             objects.Clear(); pending.Clear(); routines.Clear(); doomed.Clear(); loads.Clear();
-            now = 0; Time.time = 0; Time.deltaTime = 0; frameCount = 0;
+            now = 0; Time.time = 0; Time.deltaTime = 0; frameCount = tapFrame = 0;
             sceneName = null; loading = false;
             PlayerPrefs.Load();
         }

@@ -457,6 +457,10 @@ public class ScreenTests : PlayTest
 		Assert.Equal("大会ボーナス 300P獲得！", Text("bonusTxt"));
 		Assert.Equal("＊大会終了＊", Text("messageTitle"));
 		Assert.Equal("今大会は6位でした。\n次こそは昇格目指して頑張りましょう。\n\n※一旦広告が表示されます。", Text("messageBody"));
+		CloseMessage();
+		Engine.Tap();
+		Wait(0.1f);
+		Assert.Contains("AppLovin: show interstitial", Log);
 		Get<LeagueResult>().loadScene();
 		Wait(1);
 		Assert.Equal("Main", Engine.sceneName);
