@@ -20,7 +20,7 @@ public static class Scenes {
 	const string Back = " Order:Order OrderBtn:OrderBtn Order.SeasonText= Order.nextScene=Main";
 
 	static readonly Dictionary<string, string> table = new Dictionary<string, string> {
-		{ "Main", "Manager:Manager ItemManager:ItemManager AdfurikunMovieRewardUtility:AdfurikunMovieRewardUtility" + Tut + Talk
+		{ "Main", "Manager:Manager ItemManager:ItemManager" + Tut + Talk
 			+ " item1:Item item2:Item item3:Item item4:Item item5:Item item6:Item item7:Item item8:Item item9:Item"
 			+ " Manager.itemPrefabs=item1|item2|item3|item4|item5|item6|item7|item8|item9"
 			+ " Manager.ballPrefab=@ball Manager.batPrefab=@bat Manager.globePrefab=@globe Manager.stadiumPrefab=@stadium"
@@ -92,6 +92,7 @@ public static class Scenes {
 		built = new Dictionary<string, GameObject>();
 		var scripts = new List<Component>();
 		if (FindComp(typeof(AudioManager)) == null) scripts.Add(Add(new GameObject("AudioManager"), "AudioManager"));
+		if (scene == "Main" && FindComp(typeof(AdfurikunMovieRewardUtility)) == null) Add(new GameObject("AdfurikunMovieRewardUtility"), "AdfurikunMovieRewardUtility");
 		canvas = new GameObject("Canvas");
 		var values = new List<string[]>();
 		foreach (string token in (Common + spec).Split((char[])null, StringSplitOptions.RemoveEmptyEntries)) {

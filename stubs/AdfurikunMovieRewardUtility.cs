@@ -1,4 +1,4 @@
-// Stand-in for AdfurikunMovieRewardUtility (movie-reward ad SDK): an ad is always ready and every movie is watched to the end.
+// Stand-in for AdfurikunMovieRewardUtility (movie-reward ad SDK): one object for the whole game; a movie is ready a moment (0.5 s of game time) after the source object is set, and every movie is watched to the end.
 using System.Collections;
 using UnityEngine;
 
@@ -7,9 +7,16 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour {
 
 	GameObject srcObject;
 
-	/// <summary>Sets the object told through MovieRewardCallback; an ad is ready at once.</summary>
+	void Awake() { DontDestroyOnLoad(gameObject); }
+
+	/// <summary>Sets the object told through MovieRewardCallback; an ad is ready a moment later, as the SDK loads one.</summary>
 	public void setMovieRewardSrcObject(GameObject obj) {
 		srcObject = obj;
+		StartCoroutine(prepare());
+	}
+
+	IEnumerator prepare() {
+		yield return new WaitForSeconds(0.5f);
 		report(ADF_MovieStatus.PrepareSuccess);
 	}
 

@@ -171,6 +171,8 @@ public class MainTests : PlayTest
 		Played();
 		PlayerPrefs.SetInt("leagueRank", 6);
 		Load("Main");
+		Load("Setting");
+		Load("Main");
 		M.playMovie();
 		Assert.Equal("＊動画ボーナス＊", Text("messageTitle"));
 		Assert.Equal("スタジアムPを150P受け取りました。", Text("messageBody"));
@@ -207,6 +209,7 @@ public class MainTests : PlayTest
 		Directory.CreateDirectory(dir);
 		File.WriteAllText(Path.Combine(dir, "sysInfo.json"), "[{\"message\":\"秋の大型アップデート\",\"no\":3,\"movieEvent\":2}]");
 		Load("Main");
+		Assert.Equal("ボーナス2倍", Text("bonusDoubleText"));
 		Assert.Equal("お知らせがあるよ！\nここをタップしてね！", Text("managerInfo"));
 		M.showInfoWindow();
 		Assert.Equal("秋の大型アップデート", Text("infoMain"));
