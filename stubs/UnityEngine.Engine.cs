@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static bool loading;
         internal static int frameCount;
-        static int tapFrame;
+        static int tapFrame = -1;
         internal static bool tapped { get { return tapFrame == frameCount; } }
         static double now;
         static readonly object[] none = new object[0];
@@ -103,7 +103,7 @@ namespace UnityEngine
         {
             foreach (var g in objects.ToArray()) if (g.transform._parent == null) Kill(g);
             objects.Clear(); pending.Clear(); routines.Clear(); doomed.Clear(); loads.Clear();
-            now = 0; Time.time = 0; Time.deltaTime = 0; frameCount = tapFrame = 0;
+            now = 0; Time.time = 0; Time.deltaTime = 0; frameCount = 0; tapFrame = -1;
             sceneName = null; loading = false;
             PlayerPrefs.Load();
         }
