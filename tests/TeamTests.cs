@@ -155,6 +155,7 @@ public class TeamTests : PlayTest
 	{
 		Sql("UPDATE player SET ab_career = 10, hit_career = 4 WHERE ID = 48012");
 		Sql("UPDATE player SET hr_career = 5, hr = 3 WHERE ID = 48003");
+		Sql("UPDATE player SET hr_career = 4, hr = 4 WHERE ID = 48005");
 		Load("Individual");
 		Assert.Equal("打率", Text("SortTypeTxt"));
 		Assert.Equal("山本隆", Name(0));
@@ -169,10 +170,13 @@ public class TeamTests : PlayTest
 		ind.hideSortWindow();
 		Assert.False(Shown("sortWindow"));
 		Assert.Equal("本塁打", Text("SortTypeTxt"));
+		Assert.Equal(new[] { "鈴木大輔", "田中翔太" }, new[] { Name(0), Name(1) });
+		Tap("0");
 		Assert.Equal("5", Text("ValueTxt6"));
 		team.OnClick(10);
-		ind.changeCareerRecord(false);
 		Assert.Equal("3", Text("ValueTxt6"));
+		Assert.Equal(new[] { "田中翔太", "鈴木大輔" }, new[] { Name(0), Name(1) });
+		Assert.Equal(new Color(1f, 1f, 1f, 1f), Get<Button>("seasonBtn").image.color);
 	}
 
 	[Fact]
