@@ -52,8 +52,7 @@ public class GameOrderBtn : MonoBehaviour {
                 break;
             case 4:
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("cursor");
-                scrollController.saveGameOrder();
-                gameOrder.loadScene("Game");
+                scrollController.startGame();
                 break;
             case 5:
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("cursor");

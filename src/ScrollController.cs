@@ -216,15 +216,22 @@ public class ScrollController : MonoBehaviour {
 		} else if(!isCheckPos()) {
 			gameOrder.showConfirmWindow();
 		} else {
-			saveGameOrder();
-			if(presentTgl.isOn) {
-				// Cost is joinNum times presentType, as shown and checked by changePresent.
-				int reduceStadiumPoint = joinNum * PlayerPrefs.GetInt("presentType", 0);
-				myPrefs.SetInt(stadiumPointKey, stadiumPoint - reduceStadiumPoint);
-				PlayerPrefs.Save ();
-			}
-			gameOrder.loadScene("Game");
+			startGame();
 		}
+	}
+
+	/*
+	* 試合開始（差し入れ分のスタジアムPを引く）
+	*/
+	public void startGame() {
+		saveGameOrder();
+		if(presentTgl.isOn) {
+			// Cost is joinNum times presentType, as shown and checked by changePresent.
+			int reduceStadiumPoint = joinNum * PlayerPrefs.GetInt("presentType", 0);
+			myPrefs.SetInt(stadiumPointKey, stadiumPoint - reduceStadiumPoint);
+			PlayerPrefs.Save ();
+		}
+		gameOrder.loadScene("Game");
 	}
 
 	/*

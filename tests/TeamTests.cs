@@ -54,11 +54,15 @@ public class TeamTests : PlayTest
 	{
 		// everyone came; the last game left the 1st batter pitching and the pitcher in centre
 		Sql("UPDATE player SET ready = 1, game_pos = CASE seq WHEN 1 THEN 1 WHEN 9 THEN 8 ELSE game_pos END");
+		PlayerPrefs.SetInt("presentType", 2);
+		myPrefs.SetInt("stadiumPoint", 30);
 		Load("GameOrder");
 		Assert.Equal(myPrefs.GetInt("TopBot", 0) == 1 ? "先攻" : "後攻", Text("TopBot"));
 		Assert.Equal("投", Pos(0));
 		Assert.False(Fit(0));
 		GameOrderBtn btn = Get<GameOrderBtn>();
+		Get<Toggle>("presentTgl").isOn = true;
+		btn.valueChanged();
 		btn.OnClick(2);
 		Assert.True(Shown("ComfirmWindow"));
 		btn.OnClick(5);
@@ -74,13 +78,17 @@ public class TeamTests : PlayTest
 		Assert.Equal("12人", Text("numberText"));
 		Tap("2"); Tap("2"); Tap("0");
 		Assert.Equal("鈴木大輔", Name(0));
+		Tap("0position"); Tap("8position"); // 鈴木大輔 pitches, the pitcher plays first: start anyway
 		btn.OnClick(2);
+		Assert.True(Shown("ComfirmWindow"));
+		btn.OnClick(4);
 		Assert.Equal("試合準備中。。。", Text("loadingTitleTxt"));
 		Wait(1);
 		Assert.Equal("Game", Engine.sceneName);
 		DataTable p = DataBaseManager.selectJoinPlayer();
 		Assert.Equal("鈴木大輔", p.Rows[0]["name"]);
 		Assert.Equal(8, p.Rows[2]["game_pos"]);
+		Assert.Equal(6, myPrefs.GetInt("stadiumPoint", -1)); // the gift for 12 at 2P each
 	}
 
 	[Fact]
