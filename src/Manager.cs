@@ -2081,6 +2081,9 @@ public class Manager : MonoBehaviour
 			}
 		}else if(messageNo == 2){
 			messageNo = 99;
+			int tmpPoint = myPrefs.GetInt(stadiumPointKey,0);
+			changePoint(4,tmpPoint);
+			changePointAnimation(4,int.Parse(stadiumPointTxt.text),tmpPoint);
 			if(Scout.scoutResultKbn == 1){
 				MessageController.AddAction(()=>
 					{
