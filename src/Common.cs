@@ -85,7 +85,7 @@ public static class Common
 	/// <summary>表示前に能力を上限に収める (球速 160km/h, それ以外 100). 行を書き換える.</summary>
 	public static void getLimitArmStatus(DataRow row)
 	{
-		foreach (string col in new string[] { "speed", "run", "arm", "coop", "attend", "control", "break", "contact", "power", "defense", "throw" }) {
+		foreach (string col in new string[] { "speed", "run", "arm", "coop", "control", "break", "contact", "power", "defense", "throw" }) {
 			int max = col == "speed" ? 160 : 100;
 			if (System.Convert.ToInt32(row[col]) > max) row[col] = max;
 		}

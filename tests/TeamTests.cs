@@ -112,13 +112,13 @@ public class TeamTests : PlayTest
 		Assert.Equal("joinImg", ReadySprite(0));
 		Assert.Equal("DeclineImg", ReadySprite(4));
 		Assert.Equal(1, PlayerPrefs.GetInt("initCalcFlg", 0));
-		Sql("UPDATE player SET attend = 100 WHERE ID = 48005");
+		Sql("UPDATE player SET attend = 120 WHERE ID = 48005"); // raised past 100 (parties): he always comes
 		Load("Ready");
 		Assert.Equal("DeclineImg", ReadySprite(4));
 		Tap("4");
+		Assert.Equal(120, Get<ScrollController>().player.Rows[4]["attend"]); // the status display caps no attend
 		Assert.True(Get<Button>("callBtn").interactable);
-		// each call joins with chance 100/120: thirty calls all declining is beyond any draw
-		for (int i = 0; i < 30 && (int)Players().Rows[4]["ready"] != 1; i++) Get<Ready>().callPlayer();
+		Get<Ready>().callPlayer();
 		Engine.Frame();
 		Assert.Equal("joinImg", ReadySprite(4));
 		Assert.Equal(1, Players().Rows[4]["ready"]);
