@@ -84,6 +84,7 @@ public class Setting : MonoBehaviour {
 	private string[] nameList;
 	private DataTable player;
 	private int rank;
+	private int getFlg;
 	public Text bonusText;
 	public Text nameText;
 	public Toggle onlytgl;
@@ -193,7 +194,7 @@ public class Setting : MonoBehaviour {
 			}
 			closeInputWindow ();
 			rank = 0;
-			int getFlg = 0;
+			getFlg = 0;
 			nameList = null;
 			foreach (IDictionary param in jsonList) {
 				rank = int.Parse (param ["rank"].ToString ()) + 1;
@@ -241,7 +242,7 @@ public class Setting : MonoBehaviour {
 			});
 		} else {
 			Debug.Log("updRank Success");
-			if (myPrefs.GetInt ("lastAppReward", 0) != 1) {
+			if (myPrefs.GetInt ("lastAppReward", 0) != 1 && getFlg != 1) {
 				int bonusNum = getBonusPoint (rank);
 				int ballBonus = myPrefs.GetInt ("ballBonus", 0);
 				int batBonus = myPrefs.GetInt ("batBonus", 0);

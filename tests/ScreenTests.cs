@@ -172,6 +172,17 @@ public class ScreenTests : PlayTest
 		Assert.Equal(400, myPrefs.GetInt("stadiumBonus", 0));
 		Assert.Equal(1, myPrefs.GetInt("lastAppReward", 0));
 		Assert.Contains("\"getFlg\":1", File.ReadAllText(Path.Combine(dir, "lastAppReward.json")));
+		myPrefs.SetInt("lastAppReward", 0); // the same account on a new install: only the server knows it was paid
+		Load("Setting");
+		s = Get<Setting>();
+		s.userIDText.text = "u1";
+		s.passText.text = "pw";
+		s.getLastReward();
+		Wait(0.5f);
+		Assert.False(Shown("bonusText"));
+		s.updTeamName();
+		Wait(0.5f);
+		Assert.Equal(400, myPrefs.GetInt("ballBonus", 0));
 	}
 
 	[Fact]
