@@ -398,6 +398,7 @@ public class MainTests : PlayTest
 		Assert.Equal(1040, Pref("stadiumPoint"));
 		CloseMessage();
 		Wait(1);
+		Assert.Equal("1040", Text("stadiumPointTxt"));
 		Assert.Equal("＊スカウトレポート＊", Text("messageTitle"));
 	}
 

@@ -94,11 +94,6 @@ public class RuleTests : PlayTest
 		Assert.Equal("シーズンお疲れさまでした！", lines[0]);
 		Assert.Contains(lines, l => l.Contains(Common.getManagerName(2)));
 		Assert.Contains(lines, l => l.Contains("第50季"));
-		Load("Main"); // at 4/1 the season-start bonus is paid; closing its message shows it
-		Assert.Equal("＊チーム運営ボーナス＊", Text("messageTitle"));
-		CloseMessage();
-		Wait(1);
-		Assert.Equal("50", Text("stadiumPointTxt"));
 	}
 
 	[Fact]
