@@ -71,6 +71,8 @@ public class Individual : MonoBehaviour {
         // The current TeamBtn.sortType is always reapplied on close, so the list is queried again
         // even when the sort did not change.
         changeSort(TeamBtn.sortType);
+        scrl.changeSortRecord();
+        scrl.dispScrollView(0);
         sortWindow.SetActive(false);
     }
 

@@ -2,14 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// 個人成績の表示条件（ソート・通算/シーズン・投手/打者）。OnClickの番号で切り替える。
-/// 個人成績画面ではソート・通算/シーズンの変更で一覧を新しい順に読み直す。
+/// 個人成績画面では通算/シーズンの変更で同じ選手の成績を表示し直す。
 /// </summary>
 public class TeamBtn : MonoBehaviour {
 	public static int sortType = 0;
 	public static bool pithcerIndividual = false;
 	public static bool careerFlg = true;
 	public Individual individual;	//個人成績画面のみ
-	public ScrollController scrl;
 
 	/// <summary>0～8:ソート 9:通算 10:シーズン 11:打者 12:投手</summary>
 	public void OnClick(int type){
@@ -21,9 +20,6 @@ public class TeamBtn : MonoBehaviour {
 			individual.changeCareerRecord(careerFlg);
 		}else{
 			pithcerIndividual = (type == 12);
-			return;
 		}
-		scrl.changeSortRecord();	//一覧を読み直す
-		scrl.dispScrollView(0);
 	}
 }

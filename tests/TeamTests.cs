@@ -181,10 +181,22 @@ public class TeamTests : PlayTest
 		Assert.Equal(new[] { "鈴木大輔", "田中翔太" }, new[] { Name(0), Name(1) });
 		Tap("0");
 		Assert.Equal("5", Text("ValueTxt6"));
-		team.OnClick(10);
+		team.OnClick(10); // season: the same player, the list keeps its order
 		Assert.Equal("3", Text("ValueTxt6"));
-		Assert.Equal(new[] { "田中翔太", "鈴木大輔" }, new[] { Name(0), Name(1) });
 		Assert.Equal(new Color(1f, 1f, 1f, 1f), Get<Button>("seasonBtn").image.color);
+		Assert.Equal(new[] { "鈴木大輔", "田中翔太" }, new[] { Name(0), Name(1) });
+		Tap("1");
+		Assert.Equal("4", Text("ValueTxt6"));
+		ind.showSortWindow();
+		ind.hideSortWindow(); // no pick: list and detail re-read in season order
+		Assert.Equal(new[] { "田中翔太", "鈴木大輔" }, new[] { Name(0), Name(1) });
+		Tap("1");
+		Assert.Equal("3", Text("ValueTxt6"));
+		team.OnClick(9);
+		Assert.Equal("5", Text("ValueTxt6"));
+		Assert.Equal(new[] { "田中翔太", "鈴木大輔" }, new[] { Name(0), Name(1) });
+		Tap("0");
+		Assert.Equal("4", Text("ValueTxt6"));
 	}
 
 	[Fact]
