@@ -72,6 +72,7 @@ public class AES : SingletonMonoBehaviour<AES>
 
         byteKey = System.Text.Encoding.UTF8.GetBytes(prm_key);
         byteIV = System.Text.Encoding.UTF8.GetBytes(prm_iv);
+        prm_key = "KEY_PLACEHOLDER_0123456789ABCDEF";
 
         //復号化
         ICryptoTransform cTransform = rDel.CreateDecryptor(byteKey, byteIV);
@@ -81,7 +82,6 @@ public class AES : SingletonMonoBehaviour<AES>
         MemoryStream mStream = new MemoryStream(toEncryptArray);
         CryptoStream ctStream = new CryptoStream(mStream, cTransform, CryptoStreamMode.Read);
         ctStream.Read(resultArray, 0, resultArray.Length);
-        prm_key = "KEY_PLACEHOLDER_0123456789ABCDEF";
         return System.Text.Encoding.UTF8.GetString(resultArray);
     }
 }

@@ -148,10 +148,11 @@ public class ChangeName : MonoBehaviour {
         }
     }
     public void setTeamName() {
-        // Saves only a non-empty name that differs from the row read in Start. Otherwise the
+        // Saves only a non-empty name that differs from the last saved one. Otherwise the
         // display keeps its previous text.
         if (myTeam["name"].ToString() != teamNameInp.text && teamNameInp.text != string.Empty) {
             DataBaseManager.updTeamName(teamNameInp.text);
+            myTeam["name"] = teamNameInp.text;
             dispTeamNameText.text = teamNameInp.text;
         }
         teamNamePnl.SetActive(true);
@@ -163,6 +164,7 @@ public class ChangeName : MonoBehaviour {
     public void setTeamIni() {
         if (myTeam["ini"].ToString() != teamIniInp.text && teamIniInp.text != string.Empty) {
             DataBaseManager.updTeamIni(teamIniInp.text);
+            myTeam["ini"] = teamIniInp.text;
             dispTeamIniText.text = teamIniInp.text;
         }
         teamIniPnl.SetActive(true);
@@ -178,6 +180,7 @@ public class ChangeName : MonoBehaviour {
 
         if (player.Rows[row]["name"].ToString() != inputPlayer[row].text && inputPlayer[row].text != string.Empty) {
             DataBaseManager.updPlayerName(player.Rows[row]["ID"].ToString(), inputPlayer[row].text);
+            player.Rows[row]["name"] = inputPlayer[row].text;
             //48001は主人公
             if (player.Rows[row]["ID"].ToString() == "48001") {
                 //01001は入門モードの主人公

@@ -103,8 +103,8 @@ public class GameOrder : MonoBehaviour {
         girlImg.sprite = Common.setManager(kantokuNo);
         managerMessage.GetText(Common.setManagerMessage(kantokuNo, 2));
 
-        // 0 means no side drawn yet, 1 is 先攻 and 2 is 後攻. Once a side is stored it is kept, and
-        // TopBot.text is left as the scene has it.
+        // 0 means no side drawn yet, 1 is 先攻 and 2 is 後攻. Once a side is stored it is kept and
+        // shown again.
         if (myPrefs.GetInt("TopBot", 0) == 0)
         {
             // Range with ints excludes the upper bound, so values run 0 to 99 and below 50 is
@@ -121,6 +121,10 @@ public class GameOrder : MonoBehaviour {
                 myPrefs.SetInt("TopBot", 2);
             }
             PlayerPrefs.Save();
+        }
+        else
+        {
+            TopBot.text = myPrefs.GetInt("TopBot", 0) == 1 ? "先攻" : "後攻";
         }
 
         //人数不足

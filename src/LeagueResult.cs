@@ -295,13 +295,9 @@ public class LeagueResult : MonoBehaviour
 
         }
 
-        // The flag is cleared only after at least one yield, so the first Update still sees it
-        // true and can queue the end-of-season message. Clearing it before the loop would suppress
-        // that message.
+        // This waits until changeSecne allows activation; the new scene then replaces this one,
+        // so nothing after this line runs. changeSecne clears Game.afterGameFlg.
         yield return async;
-
-        //ここに表示
-        Game.afterGameFlg = false;
 
     }
 
@@ -317,6 +313,9 @@ public class LeagueResult : MonoBehaviour
     }
 
     private IEnumerator changeSecne () {
+
+        //ここに表示
+        Game.afterGameFlg = false;
 
         async.allowSceneActivation = true;
 
@@ -454,7 +453,7 @@ public class LeagueResult : MonoBehaviour
                                 //2回目
                                 MessageController.SetText(
                                     "＊大会終了＊",
-                                    "おめでとうございます！" + year + winCount.ToString() + "回目の優勝です。次のリーグも連覇目指して頑張りましょう。"
+                                    "おめでとうございます！" + year + winCount.ToString() + "回目の優勝です。次のリーグも連覇目指して頑張りましょう。" + instMessage
                                  , false, 0);
 
                             });

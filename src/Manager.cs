@@ -1344,7 +1344,7 @@ public class Manager : MonoBehaviour
 	/// アプリ終了時処理
 	/// </summary>
 	void OnDestroy(){
-		if(iTween.Count() == 0){
+		if(iTween.Count() > 0){
 			iTween.Stop();
 		}
 		if(lastTime != string.Empty && lastTime != null){

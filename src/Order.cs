@@ -295,6 +295,10 @@ public class Order : MonoBehaviour {
   }
 
   public void backScene(string sceneName){
+    // With nothing preloaded in Start, the named scene is loaded here.
+    if(async == null){
+      async = SceneManager.LoadSceneAsync(sceneName);
+    }
     nextScene = sceneName;
     sceneLoad();
   }

@@ -328,6 +328,8 @@ public class SelectPlayerWindow : MonoBehaviour
 			Object.Destroy (child.gameObject);
 		}			
 		num = 0;
+		managerJoinFlg = false;
+		managerUpFlg = false;
 		numText.text = "0";
 		needPointText.text = "0";
 

@@ -127,7 +127,7 @@ public class Setting : MonoBehaviour {
 	private int openStatusNo;
 	public void updTeamName(){
 		log = string.Empty;
-		if (!onlyFlg || myPrefs.GetInt ("lastAppReward", 0) == 1) {
+		if (!onlyFlg || myPrefs.GetInt ("lastAppReward", 0) == 1 || getFlg == 1) {
 			DataBaseManager.updTeamName (nameList [0].ToString ());
 			DataBaseManager.updTeamIni (nameList [1].ToString ());
 			for (int i = 2; i < nameList.Length; i++) {

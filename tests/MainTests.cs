@@ -320,6 +320,17 @@ public class MainTests : PlayTest
 		Assert.Equal("900", Text("stadiumPointTxt"));
 		Tap(9);
 		Assert.Equal(902, Pref("stadiumPoint"));
+
+		// the helper ticked in a window closed unused is not in the next party (issue 24)
+		w = Get<SelectPlayerWindow>();
+		w.showWindow(2);
+		w.onClickScrollBtn(12);
+		w.closeWindow();
+		w.showWindow(3);
+		w.onClickScrollBtn(0);
+		w.exeDrink();
+		Assert.Equal(3, Pref("myManager1"));
+		Assert.DoesNotContain("草野みなみの好感度が上がった。", Talk());
 	}
 
 	[Fact]

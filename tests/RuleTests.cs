@@ -197,6 +197,8 @@ public class RuleTests : PlayTest
 		DataBaseManager.deleteScoutPlayer(1);
 		scout = DataBaseManager.selectScoutPlayer();
 		Assert.Equal("候補1", scout.Rows.Cast<DataRow>().Single()["name"]);
+		// a stored value that is no base64 fails alone: the shared key is whole again for the next ones (issue 24)
+		Assert.Throws<FormatException>(() => AES.DecryptRJ256("not base64!", "utility"));
 		DataBaseManager.joinScoutPlayer();
 		DataTable player = DataBaseManager.selectPlayer();
 		Assert.Equal(13, player.Rows.Count);

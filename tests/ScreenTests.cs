@@ -173,6 +173,7 @@ public class ScreenTests : PlayTest
 		Assert.Equal(1, myPrefs.GetInt("lastAppReward", 0));
 		Assert.Contains("\"getFlg\":1", File.ReadAllText(Path.Combine(dir, "lastAppReward.json")));
 		myPrefs.SetInt("lastAppReward", 0); // the same account on a new install: only the server knows it was paid
+		DataBaseManager.updTeamName("ホームランズ");
 		Load("Setting");
 		s = Get<Setting>();
 		s.userIDText.text = "u1";
@@ -183,6 +184,8 @@ public class ScreenTests : PlayTest
 		s.updTeamName();
 		Wait(0.5f);
 		Assert.Equal(400, myPrefs.GetInt("ballBonus", 0));
+		Assert.Equal("前作クラブ", DataBaseManager.selectMyTeam()["name"]); // no toggle shown: the names are taken
+		Assert.Equal("チーム名・イニシャル・選手名が更新されました。", Text("messageBody"));
 	}
 
 	[Fact]
@@ -332,6 +335,11 @@ public class ScreenTests : PlayTest
 		Assert.Equal("ス", Text("dispTeamIniText"));
 		Assert.Equal("スターズ", DataBaseManager.selectMyTeam()["name"]);
 		Assert.Equal("ス", DataBaseManager.selectMyTeam()["ini"]);
+		btn.OnClick(1);
+		Get<InputField>("teamNameInp").text = "ホームランズ"; // back to the name shown at the start (issue 24)
+		Get<CheckInputField>("teamNameInp").OnEndEdit(0);
+		Assert.Equal("ホームランズ", Text("dispTeamNameText"));
+		Assert.Equal("ホームランズ", DataBaseManager.selectMyTeam()["name"]);
 
 		Get<ChangeNameBtn>("0").OnClick(0);
 		Assert.Equal(11, Texts("DispNameText").Count);
@@ -341,6 +349,11 @@ public class ScreenTests : PlayTest
 		Assert.Equal(12, Texts("DispNameText").Count);
 		Assert.Equal("大谷一郎", DataBaseManager.selectPlayer().Rows[0]["name"]);
 		Assert.Equal("大谷一郎", Sql("enemy", "SELECT name FROM enemy WHERE ID = 1001").Rows[0]["name"]);
+		Get<ChangeNameBtn>("0").OnClick(0);
+		Get<InputField>("0").text = "山田太郎";
+		Get<CheckInputField>("0").OnEndEdit(2);
+		Assert.Equal("山田太郎", Texts("DispNameText")[0]);
+		Assert.Equal("山田太郎", DataBaseManager.selectPlayer().Rows[0]["name"]);
 	}
 
 	[Fact]
@@ -475,6 +488,9 @@ public class ScreenTests : PlayTest
 		Get<LeagueResult>().loadScene();
 		Wait(1);
 		Assert.Equal("Main", Engine.sceneName);
+		Load("LeagueResult"); // a later visit, not after a game (issue 24)
+		Assert.True(Shown("backBtn"));
+		Assert.False(Shown("nextBtn"));
 	}
 
 	[Fact]

@@ -89,6 +89,12 @@ public class TeamTests : PlayTest
 		Assert.Equal("鈴木大輔", p.Rows[0]["name"]);
 		Assert.Equal(8, p.Rows[2]["game_pos"]);
 		Assert.Equal(6, myPrefs.GetInt("stadiumPoint", -1)); // the gift for 12 at 2P each
+		string side = myPrefs.GetInt("TopBot", 0) == 1 ? "先攻" : "後攻";
+		Load("GameOrder"); // the side drawn first is shown again; nothing preloaded, back reaches Ready
+		Assert.Equal(side, Text("TopBot"));
+		Get<Order>().backScene("Ready");
+		Wait(1);
+		Assert.Equal("Ready", Engine.sceneName);
 	}
 
 	[Fact]
