@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Widgets;
 
 /// <summary>
 /// Item screen: greys out gear the player does not own, restores the saved choices, and stores each

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Widgets;
 
 /// <summary>
 /// Helper screen: liking bars, lock state, the bio window and the choice of next season's helper.
