@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -126,7 +125,7 @@ public static class Scenes {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
 				Type ft = f.FieldType;
 				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || done.Contains(t.Name + "." + f.Name)) continue;
-				if (ft.IsValueType || (object)f.GetValue(comp) != null || !typeof(UnityEngine.Object).IsAssignableFrom(ft)) continue;
+				if (ft.IsValueType || f.GetValue(comp) != null || !typeof(UnityEngine.Object).IsAssignableFrom(ft)) continue;
 				if (ft == typeof(GoogleAnalyticsV3)) f.SetValue(comp, Value(ft, "@GoogleAnalyticsV3"));
 				else if (ft == typeof(Sprite)) f.SetValue(comp, new Sprite(f.Name));
 				else if (ft == typeof(GameObject) || !IsScript(ft)) f.SetValue(comp, Value(ft, f.Name));
@@ -146,7 +145,7 @@ public static class Scenes {
 			string[] parts = v.Split('|');
 			Array a = Array.CreateInstance(et, parts.Length);
 			for (int i = 0; i < parts.Length; i++) a.SetValue(Value(et, parts[i]), i);
-			return t.IsArray ? (object)a : Activator.CreateInstance(t, a);
+			return t.IsArray ? a : Activator.CreateInstance(t, a);
 		}
 		if (t == typeof(string)) return v;
 		if (t.IsPrimitive) return Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);

@@ -15,9 +15,6 @@ public class AES : SingletonMonoBehaviour<AES>
     /// </summary>
     public static string EncryptRJ256(string prm_text_to_encrypt,string pass)
     {
-
-        string stringDecrypted = prm_text_to_encrypt;
-
         RijndaelManaged rDel = new RijndaelManaged();
 
         rDel.Padding = PaddingMode.Zeros;
@@ -28,7 +25,7 @@ public class AES : SingletonMonoBehaviour<AES>
         byte[] resultEncrypt;
         byte[] byteKey = new byte[0];
         byte[] byteIV = new byte[0];
-        byte[] bytestringDecrypted;
+        byte[] bytesToEncrypt;
         int count = pass.Length;
         prm_key = prm_key.Substring(0, 32 - count);
         prm_key += pass;
@@ -40,9 +37,9 @@ public class AES : SingletonMonoBehaviour<AES>
         ICryptoTransform cTransform = rDel.CreateEncryptor(byteKey, byteIV);
         MemoryStream mStream = new MemoryStream();
         CryptoStream ctStream = new CryptoStream(mStream, cTransform, CryptoStreamMode.Write);
-        bytestringDecrypted = System.Text.Encoding.UTF8.GetBytes(stringDecrypted);
+        bytesToEncrypt = System.Text.Encoding.UTF8.GetBytes(prm_text_to_encrypt);
 
-        ctStream.Write(bytestringDecrypted, 0, bytestringDecrypted.Length);
+        ctStream.Write(bytesToEncrypt, 0, bytesToEncrypt.Length);
         ctStream.FlushFinalBlock();
 
         resultEncrypt = mStream.ToArray();
@@ -54,8 +51,6 @@ public class AES : SingletonMonoBehaviour<AES>
     /// </summary>
     public static string DecryptRJ256(string prm_text_to_decrypt,string pass)
     {
-        string sToEncrypt = prm_text_to_decrypt;
-
         RijndaelManaged rDel = new RijndaelManaged();
 
         rDel.Padding = PaddingMode.Zeros;
@@ -76,10 +71,10 @@ public class AES : SingletonMonoBehaviour<AES>
 
         //復号化
         ICryptoTransform cTransform = rDel.CreateDecryptor(byteKey, byteIV);
-        byte[] toEncryptArray = Convert.FromBase64String(sToEncrypt);
+        byte[] encryptedArray = Convert.FromBase64String(prm_text_to_decrypt);
 
-        byte[] resultArray = new byte[toEncryptArray.Length];
-        MemoryStream mStream = new MemoryStream(toEncryptArray);
+        byte[] resultArray = new byte[encryptedArray.Length];
+        MemoryStream mStream = new MemoryStream(encryptedArray);
         CryptoStream ctStream = new CryptoStream(mStream, cTransform, CryptoStreamMode.Read);
         ctStream.Read(resultArray, 0, resultArray.Length);
         return System.Text.Encoding.UTF8.GetString(resultArray);

@@ -11,8 +11,7 @@ public class ChangeNameBtn : MonoBehaviour {
     // Use this for initialization
     private void Start() {
         //ソースコードをアタッチ
-        GameObject ob = GameObject.Find("Content");
-        changeName = ob.transform.GetComponent<ChangeName>();
+        changeName = GameObject.Find("Content").transform.GetComponent<ChangeName>();
     }
 
     // Update is called once per frame
@@ -27,7 +26,7 @@ public class ChangeNameBtn : MonoBehaviour {
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("cursor", 0f);
                 // The row index comes from this object's name, set in ChangeName.Start. A
                 // non-numeric name makes int.Parse throw.
-                int row = int.Parse(this.gameObject.name.ToString());
+                int row = int.Parse(this.gameObject.name);
                 changeName.onClickScrollBtn(row);
                 break;
             case 1:

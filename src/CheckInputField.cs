@@ -12,8 +12,7 @@ public class CheckInputField : MonoBehaviour {
     void Start() {
         if (versus == null) {
             //ソースコードをアタッチ
-            GameObject ob = GameObject.Find("Content");
-            changeName = ob.transform.GetComponent<ChangeName>();
+            changeName = GameObject.Find("Content").transform.GetComponent<ChangeName>();
         }
     }
 
@@ -37,7 +36,7 @@ public class CheckInputField : MonoBehaviour {
                 changeName.setTeamIni();
                 break;
             case 2:
-                int row = int.Parse(this.gameObject.name.ToString());
+                int row = int.Parse(this.gameObject.name);
                 changeName.setTeamPlayer(row);
                 break;
             default:

@@ -30,7 +30,7 @@ public class History : MonoBehaviour {
         if (GoogleAnalyticsV3.instance == null) {
             // A copy is made only when no GoogleAnalyticsV3 instance exists yet. Otherwise the
             // assigned reference is used as it is.
-            googleAnalytics = Instantiate(googleAnalytics) as GoogleAnalyticsV3;
+            googleAnalytics = Instantiate(googleAnalytics);
         }
 
         //---画面をキャプチャー

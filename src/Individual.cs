@@ -153,7 +153,7 @@ public class Individual : MonoBehaviour {
     IEnumerator Start() {
         //---GoogleAnalythicsのオブジェクトをディープコピーで作成
         if (GoogleAnalyticsV3.instance == null) {
-            googleAnalytics = Instantiate(googleAnalytics) as GoogleAnalyticsV3;
+            googleAnalytics = Instantiate(googleAnalytics);
         }
 
         //---画面をキャプチャー

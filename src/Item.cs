@@ -76,19 +76,19 @@ public class Item : MonoBehaviour {
         // Any code outside 1 to 4 falls back to the ball icon.
         switch (type) {
             case 1:
-                iconItem = ballImg.gameObject;
+                iconItem = ballImg;
                 break;
             case 2:
-                iconItem = batImg.gameObject;
+                iconItem = batImg;
                 break;
             case 3:
-                iconItem = globeImg.gameObject;
+                iconItem = globeImg;
                 break;
             case 4:
-                iconItem = stadiumImg.gameObject;
+                iconItem = stadiumImg;
                 break;
             default:
-                iconItem = ballImg.gameObject;
+                iconItem = ballImg;
                 break;
         }
         return iconItem;

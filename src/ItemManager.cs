@@ -154,9 +154,8 @@ public class ItemManager : MonoBehaviour{
             return -1;
         }
 
-        int count = randomPosition.Count;
         // The integer Random.Range excludes its upper bound, so every listed slot can be picked.
-        int listRandom = UnityEngine.Random.Range(0, count);
+        int listRandom = UnityEngine.Random.Range(0, randomPosition.Count);
         return randomPosition[listRandom];
     }
 

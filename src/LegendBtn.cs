@@ -10,10 +10,9 @@ public class LegendBtn : MonoBehaviour
     void Awake () {
 
         //Contentオブジェクトを取得
-        GameObject gameObj = GameObject.Find("Content");
         // This needs an active object named "Content" that carries LegendList; otherwise legend is
         // null.
-        legend = gameObj.transform.GetComponent<LegendList>();
+        legend = GameObject.Find("Content").transform.GetComponent<LegendList>();
 
     }
 
@@ -35,7 +34,7 @@ public class LegendBtn : MonoBehaviour
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("cursor", 0);
                 // The object name is the row index LegendList assigns, and any other name throws
                 // here.
-                int row = int.Parse(gameObject.name.ToString());
+                int row = int.Parse(gameObject.name);
                 legend.setAttentionPlayer(row);
                 legend.closePlayerWindow();
                 break;

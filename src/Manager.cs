@@ -1008,9 +1008,7 @@ public class Manager : MonoBehaviour
 			appVer = appVer.Substring (0, 5);
 			//前回との差分チェック
 			if (int.Parse (appVer.Replace(".",string.Empty)) != int.Parse (VERSION_NO.Replace(".",string.Empty))) {
-				string tmpAppVersion = myPrefs.GetString("appVersion", "0");
-				int sumInt = int.Parse (tmpAppVersion.Replace(".",string.Empty));
-				bugFix(sumInt);
+				bugFix(int.Parse (myPrefs.GetString("appVersion", "0").Replace(".",string.Empty)));
 				myPrefs.SetString("appVersion", VERSION_NO);
 				PlayerPrefs.Save();//データセーブ
 			}
@@ -1197,7 +1195,7 @@ public class Manager : MonoBehaviour
 		Debug.Log("Manager:Start");
 		if (GoogleAnalyticsV3.instance == null)
 		{
-			googleAnalytics = (GoogleAnalyticsV3)GameObject.Instantiate(googleAnalytics);
+			googleAnalytics = GameObject.Instantiate(googleAnalytics);
 		}
 		googleAnalytics.LogScreen("kusayakyu2:Main");
 		controlGameMenu();
@@ -1333,8 +1331,7 @@ public class Manager : MonoBehaviour
 			}
 			if(itemArray[i] == 0 && itemPrefabs[i].transform.childCount > 0){
 				foreach (Transform child in itemPrefabs[i].transform) {
-					GameObject childObj = child.gameObject;
-					itemPrefabs[i].SendMessage("moveItem", childObj);
+					itemPrefabs[i].SendMessage("moveItem", child.gameObject);
 				}
 			}
 		}
@@ -2230,10 +2227,9 @@ public class Manager : MonoBehaviour
 		snsPnl.SetActive(true);
 		for(int i=0;i<9;i++){
 			itemPrefabs[i].SetActive(true);
-			//アイテムが1スクールアウトする
+			//アイテムのスケールを1に戻す
 			foreach (Transform child in itemPrefabs[i].transform) {
-				GameObject childObj = child.gameObject;
-				childObj.transform.localScale = new Vector3(1,1,1);
+				child.localScale = new Vector3(1,1,1);
 			}
 		}
 		if(delay==0f){
@@ -2255,7 +2251,7 @@ public class Manager : MonoBehaviour
 			iTween.ScaleTo(managerPnl,iTween.Hash("x",1,"y",1,"time",0.5f,"delay",delay));
 			iTween.ScaleTo(snsPnl,iTween.Hash("x",1,"y",1,"time",0.5f,"delay",delay,"oncomplete","mainOpenComplete","oncompletetarget",gameObject));
 			for(int i=0;i<9;i++){
-				iTween.ScaleTo(itemPrefabs[i].gameObject,iTween.Hash("x",1,"y",1,"time",0.5f,"delay",0.4f));
+				iTween.ScaleTo(itemPrefabs[i],iTween.Hash("x",1,"y",1,"time",0.5f,"delay",0.4f));
 			}
 		}
 	}

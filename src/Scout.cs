@@ -243,7 +243,7 @@ public class Scout : MonoBehaviour
                 // getAppeal rolls random phrases on every call, so the phrases saved at excavation
                 // are shown again. This keeps the text the same when the screen is reopened.
                 if(PlayerPrefs.HasKey("appealPoint"))										// スカウト一覧を更新せずにシーン移動していた場合(選手の取り直しはここにはいる)
-                    appealTxt[i].text = PlayerPrefsX.GetStringArray("appealPoint")[i].ToString();
+                    appealTxt[i].text = PlayerPrefsX.GetStringArray("appealPoint")[i];
                 else
                     appealTxt[i].text = getAppeal(scoutPlayer.Rows[i]);
 
@@ -388,8 +388,7 @@ public class Scout : MonoBehaviour
     /// </summary>
     private int getAbility(string value, string key) {          //PlayerのByType値を復号化して返す
 
-        string obj = AES.DecryptRJ256(value, key);
-        return int.Parse(obj);
+        return int.Parse(AES.DecryptRJ256(value, key));
     }
 
     /// <summary>

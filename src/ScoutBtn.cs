@@ -16,8 +16,7 @@ public class ScoutBtn : MonoBehaviour {
 	/// returns null and this line throws.
 	/// </summary>
 	void Awake(){
-		GameObject GO = GameObject.Find("Content");
-		scout = GO.transform.GetComponent<Scout>();
+		scout = GameObject.Find("Content").transform.GetComponent<Scout>();
 	}
 
 	void Start () {
@@ -66,8 +65,8 @@ public class ScoutBtn : MonoBehaviour {
 				SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("cursor");
 				// The button's GameObject name must be an integer string, such as "3"; anything
 				// else throws FormatException.
-				int _name = int.Parse(this.gameObject.name.ToString());
-				scout.openConfirmWindow(_name);
+				int row = int.Parse(this.gameObject.name);
+				scout.openConfirmWindow(row);
 				break;
 			//閉じるボタン
 			case 6:

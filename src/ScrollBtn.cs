@@ -8,8 +8,7 @@ public class ScrollBtn : MonoBehaviour {
 	void Awake(){
 		// Requires an active object named "Content" with a ScrollController; without it
 		// GetComponent runs on null and throws.
-		GameObject GO = GameObject.Find("Content");
-		scrl = GO.GetComponent<ScrollController>();
+		scrl = GameObject.Find("Content").GetComponent<ScrollController>();
 	}
 
 	void Start () {
@@ -20,14 +19,14 @@ public class ScrollBtn : MonoBehaviour {
 		// The name prefix picks the handler, and the rest must parse as an int; for example,
 		// "position3" gives row 3. nowRow is static, so it is shared by all buttons.
 		if(this.gameObject.name.IndexOf("position")>=0){
-			ScrollController.nowRow = int.Parse(this.gameObject.name.ToString().Replace("position", string.Empty));
+			ScrollController.nowRow = int.Parse(this.gameObject.name.Replace("position", string.Empty));
 			scrl.onClickPositionBtn(ScrollController.nowRow);
 		}else if(this.gameObject.name.IndexOf("posReady")>=0){
-			ScrollController.nowRow = int.Parse(this.gameObject.name.ToString().Replace("posReady", string.Empty));
+			ScrollController.nowRow = int.Parse(this.gameObject.name.Replace("posReady", string.Empty));
 			scrl.onClickScrollBtn(ScrollController.nowRow);
 		}else{
 			// Names with no prefix must be a bare number, such as "7".
-			ScrollController.nowRow = int.Parse(this.gameObject.name.ToString());
+			ScrollController.nowRow = int.Parse(this.gameObject.name);
 			scrl.onClickScrollBtn(ScrollController.nowRow);
 		}
 	}

@@ -64,7 +64,7 @@ public class ScrollController : MonoBehaviour {
 		posOutline = new List<Outline>();
 		readyBtn = new List<Button>();
 		for(int i = 0 ; i < player.Rows.Count; i++){
-			obj.Add(Instantiate(prefab) as GameObject);
+			obj.Add(Instantiate(prefab));
 			obj[i].name = i.ToString();
 			obj[i].transform.SetParent(this.transform, false);
 			nameBtn.Add(obj[i].GetComponent<Button>());
@@ -197,8 +197,7 @@ public class ScrollController : MonoBehaviour {
 	public bool saveOrder() {
 		//オーダー埋まってないと更新できない
 		for(int i = 0; i < 9; i++) {
-			DataRow tmpRowData = player.Rows[i];
-			if((int)tmpRowData["pos"] == 0) {
+			if((int)player.Rows[i]["pos"] == 0) {
 				return true;
 			}
 		}

@@ -128,16 +128,16 @@ public class Setting : MonoBehaviour {
 	public void updTeamName(){
 		log = string.Empty;
 		if (!onlyFlg || myPrefs.GetInt ("lastAppReward", 0) == 1 || getFlg == 1) {
-			DataBaseManager.updTeamName (nameList [0].ToString ());
-			DataBaseManager.updTeamIni (nameList [1].ToString ());
+			DataBaseManager.updTeamName (nameList [0]);
+			DataBaseManager.updTeamIni (nameList [1]);
 			for (int i = 2; i < nameList.Length; i++) {
 				if (player.Rows.Count <= i - 2) {
 					break;
 				}
-				player.Rows [i - 2] ["name"] = nameList [i].ToString ();
-				DataBaseManager.updPlayerName (player.Rows [i - 2] ["ID"].ToString (), nameList [i].ToString ());
+				player.Rows [i - 2] ["name"] = nameList [i];
+				DataBaseManager.updPlayerName (player.Rows [i - 2] ["ID"].ToString (), nameList [i]);
 				if (player.Rows [i - 2] ["ID"].ToString () == "48001") {
-					DataBaseManager.updEnemyName ("01001", nameList [i].ToString ());
+					DataBaseManager.updEnemyName ("01001", nameList [i]);
 				}
 			}
 			log = "チーム名・イニシャル・選手名が更新されました。";
@@ -216,8 +216,8 @@ public class Setting : MonoBehaviour {
 					getBonusPoint(rank).ToString () + "P\n<color=red>※ボーナスは1度しか受け取れません。</color>\n";
 			}
 			nameText.text = "<color=blue>【チーム名】</color>\n" + 
-				teamName + "\n→" + nameList [0].ToString () + "\n<color=blue>【チームイニシャル】</color>\n" + 
-				teamIni + "→" + nameList [1].ToString () + "\n<color=blue>【選手名】</color>\n" + 
+				teamName + "\n→" + nameList [0] + "\n<color=blue>【チームイニシャル】</color>\n" + 
+				teamIni + "→" + nameList [1] + "\n<color=blue>【選手名】</color>\n" + 
 				createNameList (nameList, player);
 			receiveBonusWindow.SetActive (true);
 		}
@@ -279,7 +279,7 @@ public class Setting : MonoBehaviour {
 				break;
 			}
 			nameLog += oldName.Rows[i-2]["name"].ToString() + "→" + 
-				newName[i].ToString() + "\n";
+				newName[i] + "\n";
 		}
 		return nameLog;
 	}

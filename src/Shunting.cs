@@ -44,11 +44,10 @@ public class Shunting : MonoBehaviour {
 			
 			loadGirlImg.sprite = Common.setManager(myPrefs.GetInt("myManager",1));
 
-			DataTable dt = new System.Data.DataTable();
-			dt = DataBaseManager.selectRankUpDownTeam();
+			DataTable dt = DataBaseManager.selectRankUpDownTeam();
 			//初期化
 			shuntingObj = new List<GameObject>();
-			leagueRankImg = new List<Image>{};
+			leagueRankImg = new List<Image>();
 			teamRankTxt = new List<Text>();
 			teamNameTxt = new List<Text>();
 			resultImage = new List<Image>();
@@ -59,15 +58,15 @@ public class Shunting : MonoBehaviour {
 			// With no rows, a single team row carries the text and its arrow is hidden.
 			if (dt.Rows.Count == 0 ) {
 				//リーグ結果なし（入れ替え戦なし）
-				shuntingObj.Add((GameObject)Instantiate(TeamPrefab));
+				shuntingObj.Add(Instantiate(TeamPrefab));
 				shuntingObj[0].transform.name = "No:" + shuntingObj.Count;
 				shuntingObj[0].transform.SetParent (this.gameObject.transform,false);
 				foreach (Transform child in shuntingObj[0].transform) {
 					if(child.name == "TeamName"){
-						teamNameTxt.Add((Text)child.GetComponent<Text>());
+						teamNameTxt.Add(child.GetComponent<Text>());
 						teamNameTxt[0].text = "入れ替えはありませんでした";
 					}else if(child.name == "Result"){
-						resultImage.Add((Image)child.GetComponent<Image>());
+						resultImage.Add(child.GetComponent<Image>());
 						resultImage[resultImage.Count-1].gameObject.SetActive(false);
 					}
 				}
@@ -78,10 +77,10 @@ public class Shunting : MonoBehaviour {
 					#region 生成
 					// countID starts at 0, so the first row always adds a header.
 					if(countID != (int)dt.Rows[countTeam]["last_division"]){
-					shuntingObj.Add ((GameObject)Instantiate(LeaguePrefab));
+					shuntingObj.Add (Instantiate(LeaguePrefab));
 						countID = (int)dt.Rows[countTeam]["last_division"];
 					}else{
-						shuntingObj.Add ((GameObject)Instantiate(TeamPrefab));	
+						shuntingObj.Add (Instantiate(TeamPrefab));	
 						// A row whose no is 48 gets a tinted background.
 						if((int)dt.Rows[countTeam]["no"]==48){
 							shuntingObj[shuntingObj.Count - 1].gameObject.transform.GetComponent<Image> ().color = new Color(0.94f,0.7f, 0.29f,0.29f);
@@ -92,16 +91,16 @@ public class Shunting : MonoBehaviour {
 					shuntingObj[shuntingObj.Count - 1].transform.SetParent (this.gameObject.transform,false);
 					foreach (Transform child in shuntingObj[shuntingObj.Count - 1].transform) {
 						if(child.name == "Rank"){
-							leagueRankImg.Add((Image) child.GetComponent<Image>());
+							leagueRankImg.Add(child.GetComponent<Image>());
 							leagueRankImg[leagueRankImg.Count - 1].sprite = getLeagueRank((int)dt.Rows[countTeam]["last_division"]);
 						}else if(child.name == "TeamRank"){
-							teamRankTxt.Add((Text)child.GetComponent<Text>());
+							teamRankTxt.Add(child.GetComponent<Text>());
 							teamRankTxt[teamRankTxt.Count - 1].text = dt.Rows[countTeam]["last_rank"].ToString()+"位";
 						}else if(child.name == "TeamName"){
-							teamNameTxt.Add((Text)child.GetComponent<Text>());
+							teamNameTxt.Add(child.GetComponent<Text>());
 							teamNameTxt[teamNameTxt.Count - 1].text = dt.Rows[countTeam]["name"].ToString();
 						}else if(child.name == "Result"){
-							resultImage.Add((Image)child.GetComponent<Image>());
+							resultImage.Add(child.GetComponent<Image>());
 							//部の数字が小さくなると↑
 							if((int)dt.Rows[countTeam]["division"] < (int)dt.Rows[countTeam]["last_division"]){
 								resultImage[resultImage.Count - 1].sprite = upImg;
@@ -122,7 +121,7 @@ public class Shunting : MonoBehaviour {
 			PlayerPrefs.DeleteKey("leagueResult");
 			Application.targetFrameRate = 15;
 			if(GoogleAnalyticsV3.instance == null){
-				googleAnalytics = (GoogleAnalyticsV3)Instantiate(googleAnalytics);
+				googleAnalytics = Instantiate(googleAnalytics);
 			}
 			googleAnalytics.LogScreen("kusayakyu2:入れ替え戦成績");
 			//*************************

@@ -1,5 +1,4 @@
 // Stand-in for PlayerPrefsX (array helpers for PlayerPrefs): arrays kept as one joined string under the plain key.
-using System;
 using System.Linq;
 using UnityEngine;
 
