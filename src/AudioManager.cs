@@ -8,7 +8,7 @@ using System.Collections;
 public class AudioManager : SingletonMonoBehaviour<AudioManager> {
 	private const string BGM_VOLUME_KEY = "BGM_VOLUME_KEY";
 	private const string SE_VOLUME_KEY = "SE_VOLUME_KEY";
-	private const float VOLUME_DEFULT = 0.8f;
+	private const float VOLUME_DEFAULT = 0.8f;
 	public float bgmVolume;
 	public float seVolume;
 	public string nowBgm = string.Empty;
@@ -20,8 +20,8 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager> {
 			return;
 		}
 		DontDestroyOnLoad(gameObject);
-		bgmVolume = PlayerPrefs.GetFloat(BGM_VOLUME_KEY, VOLUME_DEFULT);
-		seVolume = PlayerPrefs.GetFloat(SE_VOLUME_KEY, VOLUME_DEFULT);
+		bgmVolume = PlayerPrefs.GetFloat(BGM_VOLUME_KEY, VOLUME_DEFAULT);
+		seVolume = PlayerPrefs.GetFloat(SE_VOLUME_KEY, VOLUME_DEFAULT);
 	}
 
 	public void PlaySE(string seName, float delay = 0f){

@@ -109,8 +109,8 @@ public class GameOrder : MonoBehaviour {
         {
             // Range with ints excludes the upper bound, so values run 0 to 99 and below 50 is
             // exactly half.
-            int rondom = UnityEngine.Random.Range(0, 100);
-            if (rondom < 50)
+            int rand = UnityEngine.Random.Range(0, 100);
+            if (rand < 50)
             {
                 TopBot.text = "先攻";
                 myPrefs.SetInt("TopBot", 1);

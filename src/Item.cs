@@ -45,7 +45,7 @@ public class Item : MonoBehaviour {
     public void moveItem(GameObject moveItem) {
 
         //---itemの種類によって位置を決めて移動させる
-        Vector3 type = getItemTypePosition(moveItem);
+        Vector3 targetPosition = getItemTypePosition(moveItem);
         // Codes 1 to 4 map to ball, bat, globe and stadium in scaleItem. The target position in
         // getItemTypePosition comes from the object name instead.
         int itemType = Common.getItemType(moveItem);
@@ -55,7 +55,7 @@ public class Item : MonoBehaviour {
         iTween.ScaleTo(moveItem, iTween.Hash("x", 2.0f, "y", 2.0f, "time", 0.5f));
         iTween.ScaleTo(moveItem, iTween.Hash("x", 1.2f, "y", 1.2f, "delay", 0.2f, "time", 1.0f));
         iTween.ScaleTo(moveItem, iTween.Hash("x", 0.8f, "y", 0.8f, "delay", 0.3f, "time", 0.9f));
-        iTween.MoveTo(moveItem, iTween.Hash("x", type.x, "y", type.y, "delay", 0.4f, "time", 0.8f,"easetype" , iTween.EaseType.easeOutSine));
+        iTween.MoveTo(moveItem, iTween.Hash("x", targetPosition.x, "y", targetPosition.y, "delay", 0.4f, "time", 0.8f,"easetype" , iTween.EaseType.easeOutSine));
         // iTween calls complete by name on this object with itemType. Renaming complete or
         // changing its int parameter stops points being awarded.
         iTween.FadeTo(moveItem, iTween.Hash("alpha", 0f, "time", 0.8f, "delay", 0.4f, "oncomplete", "complete", "oncompletetarget", this.gameObject,"oncompleteparams",itemType));

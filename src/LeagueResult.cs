@@ -555,7 +555,7 @@ public class LeagueResult : MonoBehaviour
             return string.Empty;
         } else {
 
-            string triangle;
+            string mark;
 
             // With mainFlg false the order is swapped so the opponent's cell reads from its own
             // side. Example: row 0, sub 2 with team21 = 3 and team22 = 1 gives "○\n3-1" for No12
@@ -563,14 +563,14 @@ public class LeagueResult : MonoBehaviour
             if (mainFlg) {
 
                 //点数入っていたら
-                triangle = getMarubatsu((int)League.Rows[main]["team" + sub.ToString() + "1"], (int)League.Rows[main]["team" + sub.ToString() + "2"]);
-                return triangle + "\n" + League.Rows[main]["team" + sub.ToString() + "1"].ToString() + "-" + League.Rows[main]["team" + sub.ToString() + "2"].ToString();
+                mark = getMarubatsu((int)League.Rows[main]["team" + sub.ToString() + "1"], (int)League.Rows[main]["team" + sub.ToString() + "2"]);
+                return mark + "\n" + League.Rows[main]["team" + sub.ToString() + "1"].ToString() + "-" + League.Rows[main]["team" + sub.ToString() + "2"].ToString();
 
             } else {
 
                 //点数入っていたら
-                triangle = getMarubatsu((int)League.Rows[main]["team" + sub.ToString() + "2"], (int)League.Rows[main]["team" + sub.ToString() + "1"]);
-                return triangle + "\n" + League.Rows[main]["team" + sub.ToString() + "2"].ToString() + "-" + League.Rows[main]["team" + sub.ToString() + "1"].ToString();
+                mark = getMarubatsu((int)League.Rows[main]["team" + sub.ToString() + "2"], (int)League.Rows[main]["team" + sub.ToString() + "1"]);
+                return mark + "\n" + League.Rows[main]["team" + sub.ToString() + "2"].ToString() + "-" + League.Rows[main]["team" + sub.ToString() + "1"].ToString();
 
             }
 

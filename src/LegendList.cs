@@ -268,10 +268,10 @@ public class LegendList : MonoBehaviour
 
         //白
         ColorBlock cb = playerBtn[row].colors;
-        foreach (Button obj in playerBtn) {
+        foreach (Button btn in playerBtn) {
             cb.normalColor = Color.white;
             cb.highlightedColor = Color.white;
-            obj.colors = cb;
+            btn.colors = cb;
         }
 
         //黄色

@@ -152,7 +152,7 @@ public class LevelUpWindow : MonoBehaviour {
 		int level = int.Parse(LevelTxt.text);
 		// The cost is indexed by the current level and pays for the step to level + 1. For
 		// example, at level 1 the cost is needPointArray[1].
-		int porint = needPointArray[level];
+		int cost = needPointArray[level];
 		level = level + 1;
 		int needRank;
 		// Looked up for the new level, so the window shows the requirement for the next upgrade.
@@ -163,7 +163,7 @@ public class LevelUpWindow : MonoBehaviour {
 				myPrefs.SetInt(ballLevelKey,level); 
 				// The old balance is kept so the animation can count from it to the new one.
 				int previousPoint = ballPoint;
-				ballPoint = ballPoint - porint;
+				ballPoint = ballPoint - cost;
 				myPrefs.SetInt("ballPoint" , ballPoint);
 				myPrefs.SetInt("ballLevel" , level);
 				if(level == MAX_LEVEL){
@@ -182,7 +182,7 @@ public class LevelUpWindow : MonoBehaviour {
 			case 2:
 				myPrefs.SetInt(batLevelKey,level); 
 				previousPoint = batPoint;
-				batPoint = batPoint - porint;
+				batPoint = batPoint - cost;
 				myPrefs.SetInt("batPoint" , batPoint);
 				myPrefs.SetInt("batLevel" , level);
 				if(level == MAX_LEVEL){
@@ -199,7 +199,7 @@ public class LevelUpWindow : MonoBehaviour {
 			case 3:
 				myPrefs.SetInt(globeLevelKey,level); 
 				previousPoint = globePoint;
-				globePoint = globePoint - porint;
+				globePoint = globePoint - cost;
 				myPrefs.SetInt("globePoint" , globePoint);
 				myPrefs.SetInt("globeLevel" , level);
 				if(level == MAX_LEVEL){
@@ -216,7 +216,7 @@ public class LevelUpWindow : MonoBehaviour {
 			case 4:
 				myPrefs.SetInt(stadiumLevelKey,level); 
 				previousPoint = stadiumPoint;
-				stadiumPoint = stadiumPoint - porint;
+				stadiumPoint = stadiumPoint - cost;
 				myPrefs.SetInt("stadiumPoint" , stadiumPoint);
 				myPrefs.SetInt("stadiumLevel" , level);
 				if(level == MAX_LEVEL){

@@ -1165,14 +1165,14 @@ public class Scout : MonoBehaviour
 
 		DataBaseManager.deleteScoutPlayer(selectedPlayerNo);
 
-        DataTable su = DataBaseManager.selectScoutPlayer();
+        DataTable chosenPlayer = DataBaseManager.selectScoutPlayer();
         // With no rows left, scoutResultKbn and scoutPlayerName keep their previous values.
-        if (su.Rows.Count > 0) {
+        if (chosenPlayer.Rows.Count > 0) {
             // Scouting succeeds when a roll of 0..99 is above rate, which is 84% at rate 15 and
             // 89% at rate 10. Manager 3 always succeeds.
             int rate = 15;
             if (myManager == 2) rate = 10;              //ヘルガは加入失敗率を下げる補正
-            scoutPlayerName = su.Rows[0]["name"].ToString();
+            scoutPlayerName = chosenPlayer.Rows[0]["name"].ToString();
 
             if (Random.Range(0, 100) > rate || myManager == 3) {                                                  //rateを超えれば成功
                 scoutResultKbn = 1;

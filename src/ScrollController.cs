@@ -246,13 +246,13 @@ public class ScrollController : MonoBehaviour {
 	* 差し入れセレクターに対する処理
 	*/
 	public void initSetStadiumPoint() {
-		int tmpVal = 0;
+		int presentCost = 0;
 		// Shows the deduction only when it is affordable. For example, joinNum 10 at presentType 5
 		// animates 300P down to 250P.
 		if(presentTgl.isOn && isCheckStadiumPoint()) {
-			tmpVal = joinNum * PlayerPrefs.GetInt("presentType", 0);
+			presentCost = joinNum * PlayerPrefs.GetInt("presentType", 0);
 		}
-		changePointAnimation(stadiumPoint, stadiumPoint - tmpVal);
+		changePointAnimation(stadiumPoint, stadiumPoint - presentCost);
 	}
 	public void changePresent () {
 		//差し入れするときに持っているポイントでしなかったかを確認
@@ -341,13 +341,13 @@ public class ScrollController : MonoBehaviour {
 			retire.showErrorWindow(1);
 		} else if(joinNum < 9) {
 			retire.showErrorWindow(0);
-		} else if(isCheckAttendtion()) {
+		} else if(isCheckAttention()) {
 			retire.showErrorWindow(2);
 		} else {
 			retire.showConfirmWindow();
 		}
 	}
-	private bool isCheckAttendtion() {
+	private bool isCheckAttention() {
 		foreach(DataRow tmpData in player.Rows) {
 			if((int)tmpData["attention"] == 1 && (int)tmpData["ready"] == 3) {
 				return true;

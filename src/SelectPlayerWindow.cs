@@ -83,22 +83,22 @@ public class SelectPlayerWindow : MonoBehaviour
 
 		//監督好感度
 		if (managerJoinFlg) {
-			int num = myPrefs.GetInt ("myManager" + myManager, 0);
+			int like = myPrefs.GetInt ("myManager" + myManager, 0);
 			switch (drinkType) {
 			case 1://コンビニ打ち上げ
 				if (UnityEngine.Random.Range (0, 10) > 1) {
-					num++;
+					like++;
 					managerUpFlg = true;
 				}
 				break;
 			case 2://普通の打ち上げ
 				if (UnityEngine.Random.Range (0, 10) > 1) {
-					num += 2;
+					like += 2;
 					managerUpFlg = true;
 				}
 				break;
 			case 3://盛大！焼肉打ち上げ
-				num += 3;
+				like += 3;
 				managerUpFlg = true;
 				break;
 			case 4://極秘プロジェクト
@@ -107,10 +107,10 @@ public class SelectPlayerWindow : MonoBehaviour
 				break;
 			}
 			// Affection is capped at 100.
-			if (num > 100) {
-				num = 100;
+			if (like > 100) {
+				like = 100;
 			}
-			myPrefs.SetInt ("myManager" + myManager, num);
+			myPrefs.SetInt ("myManager" + myManager, like);
 			PlayerPrefs.Save();
 		}
 
@@ -137,14 +137,14 @@ public class SelectPlayerWindow : MonoBehaviour
 		}
 
 		// Under six joiners the practice fails and no stats are rolled.
-		int num = player.Select ("no = " + 1).Length;
-		if (num < 6) {
-			showPracticeTalkWindow (true, num);
+		int joinNum = player.Select ("no = " + 1).Length;
+		if (joinNum < 6) {
+			showPracticeTalkWindow (true, joinNum);
 		} else {
 			foreach (DataRow itm in player.Rows) {
-				// Teamwork gain is the head count above five, capped at 10: 8 joiners give 3, 20
+				// Teamwork gain is the head count above five, capped at 10: 8 joiners give 3, 15
 				// or more give 10.
-				int coop = num - 5 >= 10 ? 10 : num - 5;
+				int coop = joinNum - 5 >= 10 ? 10 : joinNum - 5;
 
 				// Range(0, 10) > 1 passes 8 times in 10; the nested Range(0, 100) > 96 passes 3
 				// times in 100.
@@ -197,7 +197,7 @@ public class SelectPlayerWindow : MonoBehaviour
 					}
 				}
 			}
-			showPracticeTalkWindow (false, num);
+			showPracticeTalkWindow (false, joinNum);
 		}
 	}
 
@@ -211,12 +211,12 @@ public class SelectPlayerWindow : MonoBehaviour
 	//プレハブを表示
 	public void dispScrollView ()
 	{
-		int num = player.Rows.Count;
+		int rowCount = player.Rows.Count;
 		// Every type but 4 adds one extra row after the players, used for the manager.
 		if (drinkType != 4) {
-			num++;
+			rowCount++;
 		}
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < rowCount; i++) {
 			if (i == player.Rows.Count) {
 				nameText [i].text = Common.getManagerName (myManager);
 				arousalImg [i].gameObject.SetActive (false);
@@ -446,70 +446,70 @@ public class SelectPlayerWindow : MonoBehaviour
 
 		List<string> textList = new List<string> ();
 		// Parallel to textList: one face index per line.
-		List<int> numList = new List<int>();
+		List<int> faceList = new List<int>();
 		textList.Add (sentence1);
 		textList.Add (sentence2);
 		textList.Add (sentence3);
-		numList.Add (0);
-		numList.Add (0);
-		numList.Add (0);
+		faceList.Add (0);
+		faceList.Add (0);
+		faceList.Add (0);
 
 		//やる気アップした選手情報を取得
 		if (player.Select ("no >= " + 2).Length == 0 && !managerUpFlg) {
 			textList.Add ("充実した時間を過ごした。");
-			numList.Add (0);
+			faceList.Add (0);
 		} else {
 			foreach (DataRow itm in player.Rows) {
 				if ((int)itm ["no"] == 2 || (int)itm ["no"] == 3) {
 					textList.Add (itm ["name"] + "のやる気が上がった。");
-					numList.Add (1);
+					faceList.Add (1);
 				}
 			}
 			if (managerUpFlg) {
 				textList.Add (Common.getManagerName (myManager) + "の好感度が上がった。");
-				numList.Add (1);
+				faceList.Add (1);
 			}
 			foreach (DataRow itm in player.Rows) {
 				if ((int)itm ["no"] == 3) {
 					textList.Add (itm ["name"] + "が何かに目醒めた！");
-					numList.Add (1);
+					faceList.Add (1);
 				}
 			}
 		}
-		talkWindow.SetText (textList, numList);
+		talkWindow.SetText (textList, faceList);
 	}
 
 	//練習後は話しかけに変更
 	public void showPracticeTalkWindow (bool errorFlg, int joinNum)
 	{
 		List<string> textList = new List<string> ();
-		List<int> numList = new List<int>();
+		List<int> faceList = new List<int>();
 		textList.Add ("さぁチームで練習するぞ!!");
-		numList.Add (0);//顔グラ：普通
+		faceList.Add (0);//顔グラ：普通
 
 		if (errorFlg) {
 			textList.Add ("・・・。");
-			numList.Add (0);//顔グラ：普通
+			faceList.Add (0);//顔グラ：普通
 			textList.Add (joinNum + "人しか集まらなかった。");
-			numList.Add (2);//顔グラ：怒
+			faceList.Add (2);//顔グラ：怒
 			textList.Add ("次はもっと人が集まるといいなぁ");
-			numList.Add (0);//顔グラ：普通
+			faceList.Add (0);//顔グラ：普通
 		} else {
 			//練習で参加した選手情報を取得
 			foreach (DataRow itm in player.Rows) {
 				if ((int)itm ["no"] == 1 || (int)itm ["no"] == 2 || (int)itm ["no"] == 3) {
 					textList.Add (itm ["name"] + "が練習に参加した。");
-					numList.Add (0);//顔グラ：普通
+					faceList.Add (0);//顔グラ：普通
 				}
 				if ((int)itm ["no"] == 2) {
 					textList.Add (itm ["name"] + "の連携が上がった。");
-					numList.Add (1);//顔グラ：嬉
+					faceList.Add (1);//顔グラ：嬉
 				} else if ((int)itm ["no"] == 3) {
 					textList.Add (itm ["name"] + "の守備位置が広がった。");
-					numList.Add (1);//顔グラ：嬉
+					faceList.Add (1);//顔グラ：嬉
 				}
 			}
 		}
-		talkWindow.SetText (textList, numList);
+		talkWindow.SetText (textList, faceList);
 	}
 }

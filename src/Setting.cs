@@ -71,8 +71,8 @@ public class Setting : MonoBehaviour {
 	int leagueRank;
 	private const string BGM_VOLUME_KEY = "BGM_VOLUME_KEY";
 	private const string SE_VOLUME_KEY = "SE_VOLUME_KEY";
-	private const float BGM_VOLUME_DEFULT = 0.8f;
-	private const float SE_VOLUME_DEFULT = 0.8f;
+	private const float BGM_VOLUME_DEFAULT = 0.8f;
+	private const float SE_VOLUME_DEFAULT = 0.8f;
 
 	public GameObject reviewWindow;
 	public GameObject abstentionWindow;
@@ -598,8 +598,8 @@ public class Setting : MonoBehaviour {
 		OpenMailer.openMailer ();
 	}
 	public void openSoundWindow(){
-		bgmSldr.value = PlayerPrefs.GetFloat (BGM_VOLUME_KEY, BGM_VOLUME_DEFULT);
-		seSldr.value = PlayerPrefs.GetFloat (SE_VOLUME_KEY, SE_VOLUME_DEFULT);
+		bgmSldr.value = PlayerPrefs.GetFloat (BGM_VOLUME_KEY, BGM_VOLUME_DEFAULT);
+		seSldr.value = PlayerPrefs.GetFloat (SE_VOLUME_KEY, SE_VOLUME_DEFAULT);
 		soundWindow.SetActive (true);
 	}
 	public void changeBgm(){

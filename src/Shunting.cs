@@ -52,7 +52,7 @@ public class Shunting : MonoBehaviour {
 			teamNameTxt = new List<Text>();
 			resultImage = new List<Image>();
 
-			int countID = 0;
+			int division = 0;
 			int countTeam = 0;
 
 			// With no rows, a single team row carries the text and its arrow is hidden.
@@ -73,12 +73,12 @@ public class Shunting : MonoBehaviour {
 
 			}else{
 				//入れ替え結果あり
-				while(countID <= 8 && countTeam < dt.Rows.Count ){
+				while(division <= 8 && countTeam < dt.Rows.Count ){
 					#region 生成
-					// countID starts at 0, so the first row always adds a header.
-					if(countID != (int)dt.Rows[countTeam]["last_division"]){
+					// division starts at 0, so the first row always adds a header.
+					if(division != (int)dt.Rows[countTeam]["last_division"]){
 					shuntingObj.Add (Instantiate(LeaguePrefab));
-						countID = (int)dt.Rows[countTeam]["last_division"];
+						division = (int)dt.Rows[countTeam]["last_division"];
 					}else{
 						shuntingObj.Add (Instantiate(TeamPrefab));	
 						// A row whose no is 48 gets a tinted background.
