@@ -75,7 +75,7 @@ public class History : MonoBehaviour {
         StartCoroutine("loadNextScene", nextSceneName);
     }
 
-    //---引数のnextSececeNameでシーンを切り替え、通信を切る
+    //---引数のnextSceneNameでシーンを切り替え、通信を切る
     IEnumerator loadNextScene(string nextSceneName)
     {
         AsyncOperation async = SceneManager.LoadSceneAsync(nextSceneName);

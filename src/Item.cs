@@ -28,7 +28,7 @@ public class Item : MonoBehaviour {
         }
     }
 
-    //---initItemで生成されたオブジェクトを破棄する
+    //---Manager.prepareItemsで生成されたオブジェクトを破棄する
     void TappedDestroy() {
         // Removes every spawned child under this object. Destroy takes effect at the end of the
         // frame.

@@ -171,19 +171,19 @@ public class ItemManager : MonoBehaviour{
         // Other policy types keep the defaults. Type 6 gives ball 15%, bat 50%, globe 15% and
         // stadium 20%.
         switch (manager.policyType) {
-            case 5: //マイナー
+            case 5: //バランス重視
                 break;
-            case 6: //メジャー
+            case 6: //攻撃重視
                 ballValue = 84;
                 batValue = 34;
                 globeValue = 19;
                 break;
-            case 7: //金
+            case 7: //守備重視
                 ballValue = 69;
                 batValue = 54;
                 globeValue = 19;
                 break;
-            case 8: //VS大会
+            case 8: //野球を楽しもう
                 ballValue = 79;
                 batValue = 59;
                 globeValue = 39;

@@ -314,7 +314,6 @@ public class LeagueResult : MonoBehaviour
 
     private IEnumerator changeSecne () {
 
-        //ここに表示
         Game.afterGameFlg = false;
 
         async.allowSceneActivation = true;
@@ -393,7 +392,7 @@ public class LeagueResult : MonoBehaviour
             //抽選
             int[] scheduleArr = SystemParameter.schedule(lastMonth, lastWeek);
 
-            //2月・週のみ(シーズン中かつリーグ戦)
+            //リーグ最終節の試合後のみ
             if (scheduleArr[1] == 5 && Game.afterGameFlg) {
 
                 //リーグ戦はメッセージ後ボーナス表示

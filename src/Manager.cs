@@ -107,7 +107,7 @@ public class Manager : MonoBehaviour
 	public static int showMenuType=9;
 
 	/// <summary>
-	/// ItemSpwanのオブジェクトを取得
+	/// ItemManagerのオブジェクトを取得
 	/// </summary>
 	public ItemManager itemManager;
 
@@ -1831,7 +1831,7 @@ public class Manager : MonoBehaviour
 				Common.savePoint(type,stadiumPoint);
 			}
 
-			//親オブジェクトからのメッセージで、削除処理(Desrtroyメソッド)実行
+			//親オブジェクトからのメッセージで、削除処理(Destroyメソッド)実行
 			obj.SendMessage("moveItem", childObj);
 			//チュートリアル用
 			if(itemGetCount >=0 && Tutorial.tutorialNo == 2){
