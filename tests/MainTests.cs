@@ -9,7 +9,7 @@ using Xunit;
 using UButton = UnityEngine.UI.Button;
 
 /// <summary>
-/// Main menu (J1-J16): Manager with its items, level-up, policy, trip/practice windows, tutorial, bonuses and saving;
+/// Main menu: Manager with its items, level-up, policy, trip/practice windows, tutorial, bonuses and saving;
 /// then the rules they rest on (level-up limits, bonuses paid once, catch-up on resume, party and practice checks).
 /// </summary>
 public class MainTests : PlayTest
@@ -50,7 +50,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J1_FirstStartWipesPrefsRebuildsTablesLaysOutItemsAndShowsTutorialZero()
+	public void FirstStartWipesPrefsRebuildsTablesLaysOutItemsAndShowsTutorialZero()
 	{
 		PlayerPrefs.SetInt("ballPoint", 50);
 		DataBaseManager.updTeamName("旧チーム");
@@ -67,7 +67,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J2_MainScreenShowsSavedStateAndEnablesTheWeeksButtons()
+	public void MainScreenShowsSavedStateAndEnablesTheWeeksButtons()
 	{
 		Played();
 		PlayerPrefs.SetInt("season", 3);
@@ -96,7 +96,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J3_ItemsAreCaughtUpSinceTheLastRunThenFallEveryEightSeconds()
+	public void ItemsAreCaughtUpSinceTheLastRunThenFallEveryEightSeconds()
 	{
 		Played();
 		PlayerPrefsX.SetIntArray("itemArray", new int[9]);
@@ -110,7 +110,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J4_CollectingAnItemAddsItsPointsByLevelAndSavesThem()
+	public void CollectingAnItemAddsItsPointsByLevelAndSavesThem()
 	{
 		Played();
 		PlayerPrefs.SetInt("ballLevel", 3);
@@ -124,7 +124,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J5_LevelingUpTheBallSpendsPointsAndRaisesPointsPerItem()
+	public void LevelingUpTheBallSpendsPointsAndRaisesPointsPerItem()
 	{
 		Played();
 		PlayerPrefs.SetInt("ballPoint", 100);
@@ -149,7 +149,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J6_ChangingTheTeamPolicyShowsAndKeepsIt()
+	public void ChangingTheTeamPolicyShowsAndKeepsIt()
 	{
 		Played();
 		Load("Main");
@@ -166,7 +166,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J7_TheBonusVideoPaysStadiumPointsByDivisionThenAsksToWait()
+	public void TheBonusVideoPaysStadiumPointsByDivisionThenAsksToWait()
 	{
 		Played();
 		PlayerPrefs.SetInt("leagueRank", 6);
@@ -186,7 +186,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J8_SharingCopiesTheTextWithTheIdAndPostsIt()
+	public void SharingCopiesTheTextWithTheIdAndPostsIt()
 	{
 		Played();
 		PlayerPrefs.SetString("userID", "u123");
@@ -202,7 +202,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J9_NewsFromTheServerIsFlaggedShownAndMarkedRead()
+	public void NewsFromTheServerIsFlaggedShownAndMarkedRead()
 	{
 		Played();
 		string dir = Path.Combine(Application.persistentDataPath, "server");
@@ -225,7 +225,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J10_TheLoginBonusIsPaidOnceADayAndRefreshesTheLabel()
+	public void TheLoginBonusIsPaidOnceADayAndRefreshesTheLabel()
 	{
 		PlayerPrefs.SetInt("firstRun", 1);
 		Load("Main");
@@ -242,7 +242,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J11_MenusSwitchAndTheLoadingWindowMovesToTheNextWeek()
+	public void MenusSwitchAndTheLoadingWindowMovesToTheNextWeek()
 	{
 		Played();
 		PlayerPrefs.SetInt("month", 6);
@@ -291,7 +291,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J12_ADrinkingPartyChargesPerHeadAndRaisesMotivationAndLiking()
+	public void ADrinkingPartyChargesPerHeadAndRaisesMotivationAndLiking()
 	{
 		Played();
 		PlayerPrefs.SetInt("stadiumPoint", 1000);
@@ -321,7 +321,7 @@ public class MainTests : PlayTest
 		Tap(9);
 		Assert.Equal(902, Pref("stadiumPoint"));
 
-		// the helper ticked in a window closed unused is not in the next party (issue 24)
+		// the helper ticked in a window closed unused is not in the next party
 		w = Get<SelectPlayerWindow>();
 		w.showWindow(2);
 		w.onClickScrollBtn(12);
@@ -334,7 +334,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J13_TeamPracticeRaisesTeamworkOrPositionsOfThePlayersItNames()
+	public void TeamPracticeRaisesTeamworkOrPositionsOfThePlayersItNames()
 	{
 		Played();
 		Sql("UPDATE player SET attend = 120");
@@ -354,7 +354,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J14_TutorialLeadsFromTeamNameThroughItemsToTheFirstLevelUp()
+	public void TutorialLeadsFromTeamNameThroughItemsToTheFirstLevelUp()
 	{
 		Load("Main");
 		Get<Tutorial>().next();
@@ -381,7 +381,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J15_AfterScoutingTheSeasonTurnsAndTheNextMainPaysTheSeasonBonus()
+	public void AfterScoutingTheSeasonTurnsAndTheNextMainPaysTheSeasonBonus()
 	{
 		Played();
 		PlayerPrefs.SetInt("month", 12);
@@ -414,7 +414,7 @@ public class MainTests : PlayTest
 	}
 
 	[Fact]
-	public void J16_PauseAndQuitSaveTheEmptiedSlotsAndTheTime()
+	public void PauseAndQuitSaveTheEmptiedSlotsAndTheTime()
 	{
 		Played();
 		Load("Main");

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: calendar, league pairing, ranks, positions, item points, scout rows, data layer.</summary>
+/// <summary>The rules the game rests on: calendar, league pairing, ranks, positions, item points, scout rows, data layer.</summary>
 public class RuleTests : PlayTest
 {
 	static readonly string[] scoutCols = { "ID", "age", "state", "hand", "bat", "utility", "run", "arm", "coop", "attend", "seq",
@@ -197,7 +197,7 @@ public class RuleTests : PlayTest
 		DataBaseManager.deleteScoutPlayer(1);
 		scout = DataBaseManager.selectScoutPlayer();
 		Assert.Equal("候補1", scout.Rows.Cast<DataRow>().Single()["name"]);
-		// a stored value that is no base64 fails alone: the shared key is whole again for the next ones (issue 24)
+		// a stored value that is no base64 fails alone: the shared key is whole again for the next ones
 		Assert.Throws<FormatException>(() => AES.DecryptRJ256("not base64!", "utility"));
 		DataBaseManager.joinScoutPlayer();
 		DataTable player = DataBaseManager.selectPlayer();

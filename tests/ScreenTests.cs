@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The other screens (J24-J40): scout, settings, rename, record, legends, helper, gear, league, game, versus.</summary>
+/// <summary>The other screens: scout, settings, rename, record, legends, helper, gear, league, game, versus.</summary>
 public class ScreenTests : PlayTest
 {
 	/// <summary>First start (tables made), then the tutorial marked done so Main no longer wipes the data.</summary>
@@ -34,7 +34,7 @@ public class ScreenTests : PlayTest
 	static List<int> Ages() { return Texts("NameTxt").Select(t => int.Parse(Regex.Match(t, @"\((\d+)\)$").Groups[1].Value)).ToList(); }
 
 	[Fact]
-	public void J24_ScoutSearchFiltersAndListsThreeCandidates()
+	public void ScoutSearchFiltersAndListsThreeCandidates()
 	{
 		Begin("stadiumPoint", 145);
 		Load("Scout");
@@ -66,7 +66,7 @@ public class ScreenTests : PlayTest
 		btn.OnClick(6);
 		Assert.False(Shown("ConfirmWindow"));
 
-		// 指定なし (issue 8): the cost falls back and the hand/age filters stop applying
+		// 指定なし: the cost falls back and the hand/age filters stop applying
 		btn.OnClick(10);
 		btn.OnClick(30);
 		btn.OnClick(40);
@@ -89,7 +89,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J25_ScoutingACandidateJoinsTheTeam()
+	public void ScoutingACandidateJoinsTheTeam()
 	{
 		Begin("stadiumPoint", 10, "myManager", 3);
 		Load("Scout");
@@ -126,7 +126,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J26_PreviousGameRewardRenamesTheTeamAndPaysTheBonus()
+	public void PreviousGameRewardRenamesTheTeamAndPaysTheBonus()
 	{
 		Begin();
 		string dir = Path.Combine(Application.persistentDataPath, "server");
@@ -189,7 +189,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J27_ForfeitSkipsTheRestOfTheLeague()
+	public void ForfeitSkipsTheRestOfTheLeague()
 	{
 		Begin("month", 4, "week", 2);
 		PlayerPrefs.SetInt("leagueResult", 1);
@@ -213,7 +213,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J28_HowToHintsAndStatusPages()
+	public void HowToHintsAndStatusPages()
 	{
 		Begin();
 		Load("Setting");
@@ -263,7 +263,7 @@ public class ScreenTests : PlayTest
 		Assert.False(Shown("hintMenu"));
 		s.backHintWindow();
 		Assert.Equal("＊ヒント＊", Text("hintTitleText"));
-		Assert.Equal("閉じる", Text("hintbackBtnText")); // issue 8: the hint window's own button
+		Assert.Equal("閉じる", Text("hintbackBtnText")); // the hint window's own button
 		Assert.True(Shown("hintMenu"));
 		Assert.False(Shown("hintText"));
 		s.closeHintWindow();
@@ -271,7 +271,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J29_ReviewBugMailAndPreviousApp()
+	public void ReviewBugMailAndPreviousApp()
 	{
 		Begin();
 		Load("Setting");
@@ -290,7 +290,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J30_SoundVolumesAreKept()
+	public void SoundVolumesAreKept()
 	{
 		Begin();
 		Load("Setting");
@@ -314,7 +314,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J31_RenameTeamInitialsAndPlayers()
+	public void RenameTeamInitialsAndPlayers()
 	{
 		Begin();
 		Load("ChangeName");
@@ -336,7 +336,7 @@ public class ScreenTests : PlayTest
 		Assert.Equal("スターズ", DataBaseManager.selectMyTeam()["name"]);
 		Assert.Equal("ス", DataBaseManager.selectMyTeam()["ini"]);
 		btn.OnClick(1);
-		Get<InputField>("teamNameInp").text = "ホームランズ"; // back to the name shown at the start (issue 24)
+		Get<InputField>("teamNameInp").text = "ホームランズ"; // back to the name shown at the start
 		Get<CheckInputField>("teamNameInp").OnEndEdit(0);
 		Assert.Equal("ホームランズ", Text("dispTeamNameText"));
 		Assert.Equal("ホームランズ", DataBaseManager.selectMyTeam()["name"]);
@@ -357,7 +357,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J32_RecordShowsRateStreakAndBests()
+	public void RecordShowsRateStreakAndBests()
 	{
 		Begin("win", 3, "lose", 1, "maxWinStreak", 2, "streakFlg", 1, "maxLeague", 8, "maxTournament", 4);
 		Load("History");
@@ -370,7 +370,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J33_LegendsListRateAndFeaturedPlayer()
+	public void LegendsListRateAndFeaturedPlayer()
 	{
 		Begin();
 		DataBaseManager.executeNonQuery("player", "UPDATE legend SET dispFlg = 2 WHERE no = 1");
@@ -393,7 +393,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J34_HelperChoiceForNextSeason()
+	public void HelperChoiceForNextSeason()
 	{
 		Begin("myManager1", 45, "manager2", 1);
 		Load("TeamManager");
@@ -427,7 +427,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J35_GearChoicesAreStoredAndRestored()
+	public void GearChoicesAreStoredAndRestored()
 	{
 		Begin("item_bat2", 1, "item_globe1", 1);
 		Load("TeamItem");
@@ -460,7 +460,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J36_LeagueResultAfterTheLastLeagueGame()
+	public void LeagueResultAfterTheLastLeagueGame()
 	{
 		Begin("lastMonth", 5, "lastWeek", 1, "resultBonus", 300);
 		DataBaseManager.executeNonQuery("league", "UPDATE league SET team61 = 3, team62 = 1 WHERE no = 1");
@@ -488,13 +488,13 @@ public class ScreenTests : PlayTest
 		Get<LeagueResult>().loadScene();
 		Wait(1);
 		Assert.Equal("Main", Engine.sceneName);
-		Load("LeagueResult"); // a later visit, not after a game (issue 24)
+		Load("LeagueResult"); // a later visit, not after a game
 		Assert.True(Shown("backBtn"));
 		Assert.False(Shown("nextBtn"));
 	}
 
 	[Fact]
-	public void J37_PromotionAndRelegationList()
+	public void PromotionAndRelegationList()
 	{
 		Begin("leagueRank", 7);
 		PlayerPrefs.SetInt("leagueResult", 1);
@@ -511,7 +511,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J38_InGameButtons()
+	public void InGameButtons()
 	{
 		Load("Game");
 		var b = Get<GameBtn>();
@@ -540,7 +540,7 @@ public class ScreenTests : PlayTest
 	}
 
 	[Fact]
-	public void J39_VersusSearchNeedsAnId()
+	public void VersusSearchNeedsAnId()
 	{
 		Load("Versus");
 		var v = Get<Versus>();
@@ -566,7 +566,7 @@ public class ScreenTests : PlayTest
 	[InlineData("Game", "GameBtn", "OnClick", "5", "Shunting")]
 	[InlineData("Game", "GameBtn", "OnClick", "6", "TournamentResult")]
 	[InlineData("Game", "GameBtn", "OnClick", "7", "Versus")]
-	public void J40_SceneChangesReachTheirScene(string scene, string comp, string method, string arg, string expected)
+	public void SceneChangesReachTheirScene(string scene, string comp, string method, string arg, string expected)
 	{
 		Begin();
 		Load(scene);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Team and match preparation (J17-J23): order, starting line-up, opponent, call-in, retire, training and
+/// Team and match preparation: order, starting line-up, opponent, call-in, retire, training and
 /// statistics scenes with ScrollController in its modes; then the line-up checks and position fitness they rest on.
 /// </summary>
 public class TeamTests : PlayTest
@@ -27,7 +27,7 @@ public class TeamTests : PlayTest
 	static string ReadySprite(int row) { return Find(row + "ready").GetComponent<Image>().sprite.name; }
 
 	[Fact]
-	public void J17_SwappingTwoRowsAndSavingStoresTheOrder()
+	public void SwappingTwoRowsAndSavingStoresTheOrder()
 	{
 		Load("Order");
 		Tap("2"); Tap("2"); Tap("0"); // select row 3, tap again to arm the swap, swap with row 1
@@ -50,7 +50,7 @@ public class TeamTests : PlayTest
 	}
 
 	[Fact]
-	public void J18_StartingLineUpAsksAboutUnfitPositionsThenStartsTheGame()
+	public void StartingLineUpAsksAboutUnfitPositionsThenStartsTheGame()
 	{
 		// everyone came; the last game left the 1st batter pitching and the pitcher in centre
 		Sql("UPDATE player SET ready = 1, game_pos = CASE seq WHEN 1 THEN 1 WHEN 9 THEN 8 ELSE game_pos END");
@@ -98,7 +98,7 @@ public class TeamTests : PlayTest
 	}
 
 	[Fact]
-	public void J19_OpponentInfoShowsTheWeeksOpponentAndItsRoster()
+	public void OpponentInfoShowsTheWeeksOpponentAndItsRoster()
 	{
 		Load("Enemy");
 		Assert.Equal("稲荷クラブ", Text("EnemyName"));
@@ -111,7 +111,7 @@ public class TeamTests : PlayTest
 	}
 
 	[Fact]
-	public void J20_CallingInAPlayerAsksHimAgainAndStoresTheAnswer()
+	public void CallingInAPlayerAsksHimAgainAndStoresTheAnswer()
 	{
 		Sql("UPDATE player SET attend = 0"); // on the first count only the captain (48001) comes
 		Load("Ready");
@@ -132,7 +132,7 @@ public class TeamTests : PlayTest
 	}
 
 	[Fact]
-	public void J21_RetiringAStarterRemovesHimAndHandsHisPositionOn()
+	public void RetiringAStarterRemovesHimAndHandsHisPositionOn()
 	{
 		Load("Retire");
 		Assert.Equal("12人", Text("numberText"));
@@ -155,7 +155,7 @@ public class TeamTests : PlayTest
 	}
 
 	[Fact]
-	public void J22_TrainingShowsTheTappedPlayersStatus()
+	public void TrainingShowsTheTappedPlayersStatus()
 	{
 		Load("Education");
 		Tap("3posReady");
@@ -165,7 +165,7 @@ public class TeamTests : PlayTest
 	}
 
 	[Fact]
-	public void J23_StatisticsSortAndSwitchBetweenCareerAndSeason()
+	public void StatisticsSortAndSwitchBetweenCareerAndSeason()
 	{
 		Sql("UPDATE player SET ab_career = 10, hit_career = 4 WHERE ID = 48012");
 		Sql("UPDATE player SET hr_career = 5, hr = 3 WHERE ID = 48003");
